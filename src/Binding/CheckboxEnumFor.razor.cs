@@ -1,3 +1,4 @@
+using AmiLite.Enums;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Rendering;
@@ -6,7 +7,7 @@ using Microsoft.AspNetCore.Components.Rendering;
 
 namespace velmeTia.Binding
 {
-    public partial class CheckboxEnumForBase : ComponentBase
+    public partial class CheckboxEnumForBase : InputBase<NonOui>
     {
         [Parameter,EditorRequired] public string Id { get; set; }
         
@@ -26,12 +27,15 @@ namespace velmeTia.Binding
         
         protected override void OnParametersSet()
         {
-            // Resynchronizes the box from CheckState on every parameter update.
-            Checked_OnInitialized = CheckState ? true : false;
+            // Resynchronizes the box from CheckState and the bound value on every parameter update.
+            Checked_OnInitialized = CheckState || CurrentValue == NonOui.Oui;
         }
         
         protected async Task Checkbox_Onchange(bool value)
         {
+            // Setting CurrentValue through InputBase raises ValueChanged and notifies the edit
+            // context.
+            CurrentValue = value ? NonOui.Oui : NonOui.Non;
             // The value is inverted before the callback is invoked; see CheckboxSigne.
             await CheckboxSigne.InvokeAsync(!value ? true : false);
             await Onchange.InvokeAsync();

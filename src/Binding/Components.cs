@@ -36,9 +36,7 @@ public class DropdownEnumForBase<TValue> : InputBase<TValue>
       bool success = BindConverter.TryConvertTo<TValue>(value, null, out result);
       validationErrorMessage = success ? null : 
          "Sélection non valide !";
-      // The method returns true even when the conversion failed, so the error message set above is
-      // not reported as a parse failure.
-      return true;
+      return success;
    }
 }
 
@@ -348,8 +346,11 @@ public class TextBoxForBase : InputBase<string?>
         validationErrorMessage = null;
         return true;
     }
+    protected ElementReference InputElement;
+
     public async Task FocusAsync()
     {
+        await InputElement.FocusAsync();
     }
     /// <summary>
     /// Returns the caller's "style" attribute if it is present and not empty; otherwise it returns

@@ -9,30 +9,6 @@ using static AmiLite.HtmlOptions;
 
 namespace velmeTia.Binding;
 
-public partial class DateTimeForBase : InputBase<DateTime>
-{
-   [Parameter] public string Id { get; set; }
-   [Parameter] public string Label { get; set; }
-   [Parameter] public bool Disabled { get; set; }
-   [Parameter] public WebSize Size { get; set; } = WebSize.Middle;
-   [Parameter] public int Margin_top { get; set; } = 3;
-   [Parameter] public int Margin_bottom { get; set; } = 3;
-
-   /// <summary>
-   /// DateTime.MinValue is the empty date: it shows as blank, and clearing the input stores
-   /// MinValue.
-   /// </summary>
-   public DateTime? _NullableValue
-   {
-      get => CurrentValue == DateTime.MinValue ? null : CurrentValue;
-      set
-      {
-         if (value is null){ CurrentValue = DateTime.MinValue; }
-         else { CurrentValue = (DateTime)value; }
-      }
-   }
-}
-
 public class DateTimeFor : DateTimeForBase
 {
    /// <summary>

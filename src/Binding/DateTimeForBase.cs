@@ -5,7 +5,7 @@ using static AmiLite.HtmlOptions;
 
 namespace velmeTia.Binding
 {
-    public class DateTimeForBase : InputBase<DateTime>
+    public partial class DateTimeForBase : InputBase<DateTime>
     {
         [Parameter]
         public string Id { get; set; }

@@ -4,7 +4,6 @@ using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using System.Linq.Expressions;
 using static AmiLite.HtmlOptions;
-using AmiLite.Validations;
 
 namespace velmeTia.Binding
 {
@@ -41,6 +40,7 @@ namespace velmeTia.Binding
 			builder.AddAttribute(15, "value", BindConverter.FormatValue(CurrentValue));
 			builder.AddAttribute(16, "onchange", EventCallback.Factory.CreateBinder(this, (string value) => CurrentValue = value, CurrentValue));
 			builder.SetUpdatesAttributeName("value");
+			builder.AddElementReferenceCapture(27, element => InputElement = element);
 			builder.CloseElement();
 
 			builder.AddMarkupContent(17, "\r\n   ");

@@ -215,9 +215,7 @@ public class DropdownDate : ComponentBase
                 _DateDebTmp = _DateDeb;
                 if ((_ValueDate - _DateDebTmp).TotalDays > 366)
                     _DateDebTmp = _ValueDate.AddMonths(-3);
-                // The end is snapped to a Monday even in day mode, so the last day listed can fall
-                // up to six days before _DateFin.
-                _DateEnum = AmiCommun.DateHours.DateGetLundi(_DateFin, true);
+                _DateEnum = _DateFin;
                 if ((_DateEnum - _ValueDate).TotalDays > 366)
                     _DateEnum = _ValueDate.AddMonths(3);
                 break;

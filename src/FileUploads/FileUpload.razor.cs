@@ -1,5 +1,5 @@
 using AmiLite.Enums;
-using AmiLite.HtmlOptions;
+using static AmiLite.HtmlOptions;
 using AmiCommun;
 using wPostGet_All;
 using Microsoft.AspNetCore.Components;

@@ -1,4 +1,4 @@
-using AmiLite.HtmlOptions;
+using static AmiLite.HtmlOptions;
 using wPostGet_All;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;

@@ -3,7 +3,7 @@ using Microsoft.AspNetCore.Components.Rendering;
 
 using velmeTia.Panels;
 using velmeTia.ListGroups;
-using AmiLite.HtmlOptions;
+using static AmiLite.HtmlOptions;
 using wPostGet_All;
 
 namespace velmeTia.FileUploads;

@@ -50,7 +50,7 @@ public class RadioEnum<TValue> : ComponentBase
    }
    #endregion
    protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder) {
-      __builder.OpenComponent<Radio_Base>(0);
+      __builder.OpenComponent<Radio>(0);
       __builder.AddAttribute(1, "Vertical_Align", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>(Vertical_Align));
       __builder.AddAttribute(2, "Attributes", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Collections.Generic.Dictionary<string, object>>(Attributes));
       __builder.AddAttribute(3, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) => {

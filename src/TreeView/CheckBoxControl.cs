@@ -1,5 +1,5 @@
-using RenveRa;
-using FenreRel.Enums;
+using AmiCommun;
+using AmiLite.Enums;
 using Microsoft.AspNetCore.Components.Web;
 using wPostGet_All;
 
@@ -118,7 +118,7 @@ public class CheckBoxControl<T> : BindableControl<T> where T : TreeNode<T>
                 {
                     var args = new NodeEventArgs<T>(node, true);
                     IsEditEnabledValueNeeded?.Invoke(this, args);
-                    return true;
+                    return (bool)args.Value;
                 }
             }
         }
@@ -142,7 +142,7 @@ public class CheckBoxControl<T> : BindableControl<T> where T : TreeNode<T>
     
     public override void KeyDown(KeyboardEventArgs args)
     {
-        if (args.Key =="Space" && EditEnabled && Parent.SelectedNode != null)
+        if (args.Code == "Space" && EditEnabled && Parent.SelectedNode != null)
         {
             var state = Parent.SelectedNode.CheckState;
             state = GetNewState(state);

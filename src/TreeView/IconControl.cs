@@ -1,5 +1,5 @@
 using wPostGet_All;
-using static FenreRel.HtmlOptions;
+using static AmiLite.HtmlOptions;
 
 namespace velmeTia.TreeView;
 

@@ -1,7 +1,7 @@
 using System.Linq.Expressions;
 using Microsoft.AspNetCore.Components.Web;
 using wPostGet_All;
-using static FenreRel.HtmlOptions;
+using static AmiLite.HtmlOptions;
 
 namespace velmeTia.TreeView;
 

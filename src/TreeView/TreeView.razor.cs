@@ -54,6 +54,7 @@ namespace velmeTia.TreeView
 
             foreach (var col in Columns)
             {
+                col.Controls?.ForEach(control => control.Parent = this);
                 //Create a new sortAction for each column. In this context a same col cannot be initialized twice
                 col.SortAction = (e) =>
                 {
@@ -69,6 +70,7 @@ namespace velmeTia.TreeView
                 SetEvents(RootNodes);
                 foreach (var col in Columns)
                 {
+                    col.Controls?.ForEach(control => control.Parent = this);
                     //Create a new sortAction for each column. In this context a same col cannot be initialized twice
                     col.SortAction = (e) =>
                     {
@@ -473,6 +475,7 @@ namespace velmeTia.TreeView
                                     builder.AddAttribute(81, "class", control.ControlClass);
                                     builder.AddAttribute(82, "id", id);
                                     builder.AddAttribute(83, "onkeydown", EventCallback.Factory.Create<KeyboardEventArgs>(this, (KeyboardEventArgs k) => control.KeyDown(k)));
+                                    builder.AddAttribute(123, "tabindex", "0");
                                     builder.AddAttribute(84, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => MouseDown(current, value, control)));
                                     builder.AddEventStopPropagationAttribute(85, "onclick", true);
                                     builder.AddContent(86, (MarkupString)value?.ToString());

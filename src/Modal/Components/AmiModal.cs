@@ -1,5 +1,6 @@
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
+using Microsoft.AspNetCore.Components.Web;
 using Microsoft.JSInterop;
 using velmeTia.Modal.Services;
 
@@ -219,21 +220,30 @@ namespace velmeTia.Modal.Components
             // Label is Id plus "Label". With the default Id, this attribute and the title's id are
             // both "staticBackdropLabel".
             builder.AddAttribute(7, "aria-labelledby", Label);
+            // A click on the background around the dialog cancels; clicks inside stop at the dialog.
+            builder.AddAttribute(26, "onclick", EventCallback.Factory.Create(this, HandleBackgroundClick));
 
             builder.OpenElement(8, "div");
-            builder.AddAttribute(9, "class", "modal-dialog modal-dialog-scrollable modal-dialog-centered " + ComponentSize);
+            builder.AddEventStopPropagationAttribute(37, "onclick", true);
+            builder.AddAttribute(9, "class", "modal-dialog modal-dialog-scrollable " + ComponentPosition + " " + ComponentSize);
 
             builder.OpenElement(10, "div");
             builder.AddAttribute(11, "class", "modal-content");
             builder.AddAttribute(12, "style", "border:none");
 
+            if (!ComponentHideHeader)
+            {
             builder.OpenElement(13, "div");
             builder.AddAttribute(14, "class", "modal-header " + ComponentStyle);
+            // The custom style overrides the Style class.
+            builder.AddAttribute(19, "style", ComponentCustomStyle);
             builder.OpenElement(15, "h5");
             builder.AddAttribute(16, "class", "modal-title text-white");
             builder.AddAttribute(17, "id", Label);
             builder.AddContent(18, Title);
             builder.CloseElement();
+            if (!ComponentHideCloseButton)
+            {
             builder.OpenComponent<Button>(20);
             builder.AddAttribute(21, "Type", Button.Button_Type.Button);
             builder.AddAttribute(22, "EventCallback", EventCallback.Factory.Create(this, HandleBackgroundClick));
@@ -241,7 +251,9 @@ namespace velmeTia.Modal.Components
             builder.AddAttribute(24, "ChildContent", (RenderFragment)(closeBuilder =>
                 closeBuilder.AddMarkupContent(25, "<span aria-hidden=\"true\">&times;</span>")));
             builder.CloseComponent();
+            }
             builder.CloseElement();
+            }
 
             builder.OpenElement(27, "div");
             builder.AddAttribute(28, "class", "modal-body");

@@ -1,4 +1,4 @@
-using AmiLite.HtmlOptions;
+using static AmiLite.HtmlOptions;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using velmeTia;
@@ -49,8 +49,8 @@ namespace velmeTia.Modal.Components
         }
 
         /// <summary>
-        /// Only assigns the fields, and the new values appear on the next render of this component.
-        /// The colour default here is primary, unlike the success default of the Color parameter.
+        /// Assigns the fields and renders the modal with them. The colour default here is primary,
+        /// unlike the success default of the Color parameter.
         /// </summary>
         public void Msg(string Header, string message02, WebColor color = WebColor.primary)
         {
@@ -58,6 +58,7 @@ namespace velmeTia.Modal.Components
             HeaderText = Header;
             ModalMessage = message02;
             Color = color;
+            StateHasChanged();
         }
         public void OnCloseSet(Action<object> Function)
         {

@@ -1,4 +1,4 @@
-using AmiLite.HtmlOptions;
+using static AmiLite.HtmlOptions;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using velmeTia.Buttons;
