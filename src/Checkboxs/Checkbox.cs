@@ -85,6 +85,7 @@ namespace velmeTia.Checkboxs
                 if (PreventDefault == false)
                 {
                     State = StateTemp;
+                    OnParametersSet();
                 }
 
                 // Callbacks run in this order: the state, then the bool, then the plain callback.

@@ -89,12 +89,14 @@ public class DropdownDate : ComponentBase
                 return _ValueDate.ToString("yyyy");
             case AmiLite.Enums.JSM.Semestre:
                 // Must produce exactly the same text as the list entries, or the select shows no
-                // selected option.
-                return _ValueDate.ToString("MMMM") + " à " + _ValueDate.AddMonths(2).ToString("MMMM yyyy");
+                // selected option, so a value kept within range is shown by the block it lies in.
+                DateTime firstMonth = new DateTime(_ValueDate.Year, ((_ValueDate.Month - 1) / 3) * 3 + 1, 1);
+                return firstMonth.ToString("MMMM") + " à " + firstMonth.AddMonths(2).ToString("MMMM yyyy");
             case AmiLite.Enums.JSM.Mois:
                 return _ValueDate.ToString("MMMM yyyy");
             case AmiLite.Enums.JSM.Semaine:
-                return _ValueDate.ToString("dd MMM yy") + " au " + _ValueDate.AddDays(6).Date.ToString("dd MMM yy") + " (" + AmiCommun.DateHours.WeekNumber(_ValueDate) + ")";
+                DateTime monday = AmiCommun.DateHours.DateGetLundi(_ValueDate, true);
+                return monday.ToString("dd MMM yy") + " au " + monday.AddDays(6).Date.ToString("dd MMM yy") + " (" + AmiCommun.DateHours.WeekNumber(monday) + ")";
             case AmiLite.Enums.JSM.Jour:
                 return _ValueDate.ToString("dd MMM yyyy");
             case AmiLite.Enums.JSM.Periodique:
@@ -290,7 +292,7 @@ public class DropdownDate : ComponentBase
                 if (_DateValueTmp2 <= _DateFin)
                     _ValueDate = _DateValueTmp2;
 
-                ValueDateChanged(_ValueDate.ToString("MMMM") + " à " + _ValueDate.AddMonths(2).ToString("MMMM yyyy"));
+                ValueDateChanged(ValueDate());
                 break;
             case AmiLite.Enums.JSM.Mois:
                 DateTime _DateValueTmp3 = new DateTime(_ValueDate.Year, _ValueDate.Month, 1);
@@ -306,7 +308,7 @@ public class DropdownDate : ComponentBase
                 if (_DateValueTmp4 <= _DateFin)
                     _ValueDate = _DateValueTmp4;
 
-                ValueDateChanged(_ValueDate.ToString("dd MMM yy") + " au " + _ValueDate.AddDays(6).Date.ToString("dd MMM yy") + " (" + AmiCommun.DateHours.WeekNumber(_ValueDate) + ")");
+                ValueDateChanged(ValueDate());
                 break;
             case AmiLite.Enums.JSM.Jour:
                 DateTime _DateValueTmp5 = _ValueDate;
@@ -364,7 +366,7 @@ public class DropdownDate : ComponentBase
                         _ValueDate = _DateValueTmp2;
                 }
 
-                ValueDateChanged(_ValueDate.ToString("MMMM") + " à " + _ValueDate.AddMonths(2).ToString("MMMM yyyy"));
+                ValueDateChanged(ValueDate());
                 break;
             case AmiLite.Enums.JSM.Mois:
                 DateTime _DateValueTmp3 = new DateTime(_ValueDate.Year, _ValueDate.Month, 1);
@@ -390,7 +392,7 @@ public class DropdownDate : ComponentBase
                         _ValueDate = _DateValueTmp4;
                 }
 
-                ValueDateChanged(_ValueDate.ToString("dd MMM yy") + " au " + _ValueDate.AddDays(6).Date.ToString("dd MMM yy") + " (" + AmiCommun.DateHours.WeekNumber(_ValueDate) + ")");
+                ValueDateChanged(ValueDate());
                 break;
             case AmiLite.Enums.JSM.Jour:
                 DateTime _DateValueTmp5 = _ValueDate;
