@@ -3,6 +3,9 @@ using velmeTia.Example.Components;
 using velmeTia.Modal;
 
 var builder = WebApplication.CreateBuilder(args);
+// Serves the library's static files (_content/velmeTia/) and the framework's script when run from
+// the build output, in any environment.
+builder.WebHost.UseStaticWebAssets();
 
 builder.Services.AddRazorComponents().AddInteractiveServerComponents();
 builder.Services.AddDalrorixModal();
