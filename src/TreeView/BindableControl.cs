@@ -59,14 +59,13 @@ public class NodeEventArgs<T> : EventArgs where T : TreeNode<T>
     public object Value { get; set; }
     public bool UncheckAllExceptThis { get; }
 
-    /// <summary>The click that raised the event; a plain left click when none is given.</summary>
-    public MouseEventArgs MouseArgs { get; }
+    /// <summary>The TreeView passes no click, so this is a plain left click.</summary>
+    public MouseEventArgs MouseArgs { get; } = new MouseEventArgs();
 
-    public NodeEventArgs(T node, object value, bool uncheckAllExceptThis = false, MouseEventArgs? mouseArgs = null)
+    public NodeEventArgs(T node, object value, bool uncheckAllExceptThis = false)
     {
         Node = node;
         Value = value;
         UncheckAllExceptThis = uncheckAllExceptThis;
-        MouseArgs = mouseArgs ?? new MouseEventArgs();
     }
 }
