@@ -71,7 +71,7 @@ public class ModalTests : BunitContext
         Assert.Equal("modal-dialog modal-dialog-scrollable modal-dialog-centered modal-sm", cut.Find(".modal-dialog").ClassName);
 
         cut = Show(new ModalOptions { Style = "bg-dark", Position = "modal-dialog-top", CustomStyle = "color:red", HideCloseButton = true }, ps => ps.Add(p => p.Style, "bg-danger"));
-        Assert.Equal("modal-header bg-dark", cut.Find(".modal-header").ClassName);
+        Assert.Equal("modal-header", cut.Find(".modal-header").ClassName);
         Assert.Equal("color:red", cut.Find(".modal-header").GetAttribute("style"));
         Assert.Equal("modal-dialog modal-dialog-scrollable modal-dialog-top modal-lg", cut.Find(".modal-dialog").ClassName);
         Assert.Empty(cut.FindAll(".modal-header button"));
@@ -81,6 +81,17 @@ public class ModalTests : BunitContext
         cut.Find(".modal").Click();
         Assert.NotEmpty(cut.Markup);
         Assert.Empty(results);
+    }
+
+    [Fact]
+    public void AmiModal_close_button_cancels_even_when_background_cancel_is_disabled()
+    {
+        var cut = Show(new ModalOptions { DisableBackgroundCancel = true });
+        cut.Find(".modal").Click();
+        Assert.NotEmpty(cut.Markup);
+        cut.Find(".modal-header button").Click();
+        Assert.Empty(cut.Markup);
+        Assert.True(Assert.Single(results).Cancelled);
     }
 
     [Fact]
@@ -129,5 +140,20 @@ public class ModalTests : BunitContext
         cut.FindAll(".modal-body button")[1].Click();
         cut.Find(".modal-header button").Click();
         Assert.Equal(new[] { "non", "oui", "fermer" }, seen);
+    }
+
+    [Fact]
+    public void Modal_NoYes_is_created_as_the_framework_does_and_takes_its_Color()
+    {
+        var created = ActivatorUtilities.CreateFactory(typeof(Modal_NoYes), Type.EmptyTypes)(Services, null);
+        Assert.IsType<Modal_NoYes>(created);
+
+        var cut = Render<Modal_NoYes>(ps => ps
+            .Add(p => p.Show, true)
+            .Add(p => p.Header, "Supprimer ?")
+            .Add(p => p.ButtonNoYes, new Button_NoYes()));
+        Assert.Contains("bg-primary", cut.Find(".modal-header").ClassName);
+        cut.Render(ps => ps.Add(p => p.Color, WebColor.Danger));
+        Assert.Contains("bg-danger", cut.Find(".modal-header").ClassName);
     }
 }

@@ -234,8 +234,8 @@ namespace velmeTia.Modal.Components
             if (!ComponentHideHeader)
             {
             builder.OpenElement(13, "div");
-            builder.AddAttribute(14, "class", "modal-header " + ComponentStyle);
-            // The custom style overrides the Style class.
+            // The custom style replaces the Style class, whose bg-* colour would win over it.
+            builder.AddAttribute(14, "class", string.IsNullOrEmpty(ComponentCustomStyle) ? "modal-header " + ComponentStyle : "modal-header");
             builder.AddAttribute(19, "style", ComponentCustomStyle);
             builder.OpenElement(15, "h5");
             builder.AddAttribute(16, "class", "modal-title text-white");
@@ -246,7 +246,8 @@ namespace velmeTia.Modal.Components
             {
             builder.OpenComponent<Button>(20);
             builder.AddAttribute(21, "Type", Button.Button_Type.Button);
-            builder.AddAttribute(22, "EventCallback", EventCallback.Factory.Create(this, HandleBackgroundClick));
+            // The close button cancels whatever DisableBackgroundCancel says.
+            builder.AddAttribute(22, "EventCallback", EventCallback.Factory.Create(this, ModalService.Cancel));
             builder.AddAttribute(23, "CustomClass", "close text-white");
             builder.AddAttribute(24, "ChildContent", (RenderFragment)(closeBuilder =>
                 closeBuilder.AddMarkupContent(25, "<span aria-hidden=\"true\">&times;</span>")));

@@ -1,6 +1,7 @@
 using static AmiLite.HtmlOptions;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
+using Microsoft.Extensions.DependencyInjection;
 using velmeTia.Buttons;
 
 
@@ -52,7 +53,7 @@ namespace velmeTia.Modal.Components
         /// couleur du modal selon Le parametres la couleur peu changer ou le header est null.
         /// </summary>
         [Parameter]
-        public WebColor Color { get; set; }
+        public WebColor Color { get; set; } = WebColor.primary;
 
         /// <summary>
         /// event qui est call on close
@@ -74,6 +75,9 @@ namespace velmeTia.Modal.Components
         public string Text { get; set; }
 
 
+        // The framework creates components through ActivatorUtilities, which needs this mark to
+        // choose between the two constructors.
+        [ActivatorUtilitiesConstructor]
         public Modal_NoYes() { }
 
 
@@ -113,7 +117,7 @@ namespace velmeTia.Modal.Components
         {
             builder.OpenComponent<Modal>(0);
             builder.AddAttribute(1, "Show", Show);
-            builder.AddAttribute(2, "Color", WebColor.primary);
+            builder.AddAttribute(2, "Color", Color);
             builder.AddAttribute(3, "HeaderText", Header);
             builder.AddAttribute(4, "Size", WebSize.xsmall);
             // Closing the inner modal forwards to the Close parameter. Show is not reset here, so
