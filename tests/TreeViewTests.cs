@@ -97,6 +97,46 @@ public class TreeViewTests : BunitContext
     }
 
     [Fact]
+    public void TreeView_check_box_rules_while_parents_follow_their_children()
+    {
+        // A total is left out of its parent's state.
+        var total = new Node { Id = 5, IsTotal = true, Parent = root };
+        root.Children.Add(total);
+        var cut = RenderTree();
+        ClickBox(cut, a);
+        ClickBox(cut, b);
+        Assert.Equal(CheckingState.Check, root.CheckState);
+
+        // A mixed leaf cycles back to unchecked under ThreeState.
+        box.ThreeState = true;
+        ClickBox(cut, a);
+        Assert.Equal((CheckingState.Unknown, CheckingState.Unknown), (a.CheckState, root.CheckState));
+        ClickBox(cut, a);
+        Assert.Equal((CheckingState.None, CheckingState.Unknown), (a.CheckState, root.CheckState));
+
+        // Only the clicked box unchecks the others, not the parent that follows it.
+        box.CheckOnlyOneAtATime = true;
+        ClickBox(cut, a);
+        Assert.Equal((CheckingState.Check, CheckingState.None, CheckingState.Unknown), (a.CheckState, b.CheckState, root.CheckState));
+    }
+
+    [Fact]
+    public void TreeView_listens_to_its_controls_once_from_the_start()
+    {
+        box.CheckOnlyOneAtATime = true;
+        box.CheckParentWithAllChildren = false;
+        a.CheckState = CheckingState.Check;
+        b.IsSelected = true;
+        var cut = RenderTree(shouldRender: false);
+        cut.Find("[id='3_c0']").KeyDown(new KeyboardEventArgs { Code = "Space" });
+        Assert.Equal((CheckingState.None, CheckingState.Check), (a.CheckState, b.CheckState));
+
+        ClickBox(cut, b);
+        ClickBox(cut, b);
+        Assert.Equal(3, JSInterop.Invocations.Count(i => i.Identifier == "changeInnerHTML" && ((string[])i.Arguments[0]!)[0] == "3_c0"));
+    }
+
+    [Fact]
     public void TreeView_CheckOnlyOneAtATime_unchecks_the_others()
     {
         box.CheckOnlyOneAtATime = true;

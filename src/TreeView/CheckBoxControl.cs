@@ -49,13 +49,19 @@ public class CheckBoxControl<T> : BindableControl<T> where T : TreeNode<T>
         }
     }
     
-    public override void SetValue(T node, object value)
+    public override void SetValue(T node, object value) => SetValue(node, value, CheckOnlyOneAtATime);
+
+    /// <summary>
+    /// Only the node that is toggled unchecks the others; the parents and children that follow it
+    /// don't.
+    /// </summary>
+    private void SetValue(T node, object value, bool uncheckOthers)
     {
         var newstate = (CheckingState)value;
         node.CheckState = newstate;
         // Listeners hear about this node before any parent or child changes. Each node reached by
         // the recursive calls below raises its own event.
-        ValuePushed?.Invoke(this, new NodeEventArgs<T>(node, GetValue(node), CheckOnlyOneAtATime));
+        ValuePushed?.Invoke(this, new NodeEventArgs<T>(node, GetValue(node), uncheckOthers));
         if (CheckParentWithAllChildren)
         {
             if (node.Parent != null && !node.Parent.IsNotCheckable)
@@ -66,19 +72,19 @@ public class CheckBoxControl<T> : BindableControl<T> where T : TreeNode<T>
                 {
                     if (node.Parent.Children != null && node.Parent.Children.Count > 0)
                     {
-                        // Separators are ignored. The parent becomes mixed when any real child is
-                        // checked or mixed without all being checked.
-                        if (node.Parent.Children.All(x => x.IsSeparator || x.CheckState == CheckingState.Check))
+                        // Separators and totals are ignored. The parent becomes mixed when any real
+                        // child is checked or mixed without all being checked.
+                        if (node.Parent.Children.All(x => x.IsSeparator || x.IsTotal || x.CheckState == CheckingState.Check))
                         {
-                            SetValue(node.Parent, CheckingState.Check);
+                            SetValue(node.Parent, CheckingState.Check, false);
                         }
-                        else if (node.Parent.Children.Any(x => !x.IsSeparator && x.CheckState != CheckingState.None))
+                        else if (node.Parent.Children.Any(x => !x.IsSeparator && !x.IsTotal && x.CheckState != CheckingState.None))
                         {
-                            SetValue(node.Parent, CheckingState.Unknown);
+                            SetValue(node.Parent, CheckingState.Unknown, false);
                         }
                         else
                         {
-                            SetValue(node.Parent, CheckingState.None);
+                            SetValue(node.Parent, CheckingState.None, false);
                         }
                     }
                 }
@@ -92,7 +98,7 @@ public class CheckBoxControl<T> : BindableControl<T> where T : TreeNode<T>
             {
                 foreach (var child in node.Children)
                 {
-                    SetValue(child, newstate);
+                    SetValue(child, newstate, false);
                 }
             }
         }
@@ -108,9 +114,9 @@ public class CheckBoxControl<T> : BindableControl<T> where T : TreeNode<T>
             }
             else
             {
-                // A mixed node whose clicks would not reach its children is locked. Otherwise
-                // clicking it would leave it out of step with them.
-                if (node.CheckState == CheckingState.Unknown && CheckParentWithAllChildren && !CheckChildrenWithParent)
+                // A mixed parent whose clicks would not reach its children is locked. Otherwise
+                // clicking it would leave it out of step with them. A mixed leaf cycles on.
+                if (node.CheckState == CheckingState.Unknown && node.Children.HasRows() && CheckParentWithAllChildren && !CheckChildrenWithParent)
                 {
                     return false;
                 }

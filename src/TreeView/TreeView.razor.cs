@@ -54,7 +54,7 @@ namespace velmeTia.TreeView
 
             foreach (var col in Columns)
             {
-                col.Controls?.ForEach(control => control.Parent = this);
+                col.Controls?.ForEach(control => { control.Parent = this; control.ValuePushed -= OnValuePushed; control.ValuePushed += OnValuePushed; });
                 //Create a new sortAction for each column. In this context a same col cannot be initialized twice
                 col.SortAction = (e) =>
                 {
@@ -70,7 +70,7 @@ namespace velmeTia.TreeView
                 SetEvents(RootNodes);
                 foreach (var col in Columns)
                 {
-                    col.Controls?.ForEach(control => control.Parent = this);
+                    col.Controls?.ForEach(control => { control.Parent = this; control.ValuePushed -= OnValuePushed; control.ValuePushed += OnValuePushed; });
                     //Create a new sortAction for each column. In this context a same col cannot be initialized twice
                     col.SortAction = (e) =>
                     {
@@ -171,9 +171,11 @@ namespace velmeTia.TreeView
         private void MouseDown(T node, object value, BindableControl<T> control)
         {
             var args = new NodeEventArgs<T>(node, value);
-            control.ValuePushed += async (s, e) => await ValuePushed(s, e);
             control.MouseDown(args);
         }
+
+        // Subscribed once per control, where its Parent is set
+        private async void OnValuePushed(object sender, NodeEventArgs<T> e) => await ValuePushed(sender, e);
 
         private async Task ValuePushed(object sender, NodeEventArgs<T> e)
         {
