@@ -52,6 +52,25 @@ public class FileUploadTests : BunitContext
     }
 
     [Fact]
+    public async Task FileUpload_resizes_a_photo_in_its_own_format()
+    {
+        // The browser hands files to InputFile.NotifyChange; only its own files can be resized.
+        var cut = Render<FileUpload>();
+        var input = cut.FindComponent<InputFile>().Instance;
+        var forms = typeof(InputFile).Assembly;
+        var type = forms.GetType("Microsoft.AspNetCore.Components.Forms.BrowserFile")!;
+        var photo = Activator.CreateInstance(type, nonPublic: true)!;
+        type.GetProperty("Name")!.SetValue(photo, "photo.jpg");
+        type.GetProperty("Size")!.SetValue(photo, 3L * MB);
+        type.GetProperty("ContentType")!.SetValue(photo, "image/jpeg");
+        var files = Array.CreateInstance(type, 1);
+        files.SetValue(photo, 0);
+        await cut.InvokeAsync(() => (Task)forms.GetType("Microsoft.AspNetCore.Components.Forms.IInputFileJsCallbacks")!.GetMethod("NotifyChange")!.Invoke(input, new object[] { files })!);
+        var resize = JSInterop.Invocations.Single(i => i.Identifier == "Blazor._internal.InputFile.toImageFile");
+        Assert.Equal(("image/jpeg", 1000, 1000), (resize.Arguments[2], resize.Arguments[3], resize.Arguments[4]));
+    }
+
+    [Fact]
     public void FileUploadDragDrop_highlights_while_dragging_and_passes_the_files_on()
     {
         var names = new List<string>();
@@ -89,6 +108,29 @@ public class FileUploadTests : BunitContext
         cut.FindAll("button").Single(b => b.TextContent.Contains("Envoyer")).Click();
         Assert.Equal(new[] { "a.pdf 1024", "a.pdf 1024", "a.pdf 452", "done a.pdf", "vide.pdf 0", "done vide.pdf", "c.pdf 10", "done c.pdf", "done " }, seen);
         Assert.Equal(3, cut.FindAll(".progress-bar[style='width: 100%']").Count);
+    }
+
+    [Fact]
+    public async Task FileUploadExtended_moves_the_bars_after_each_chunk()
+    {
+        var widths = new List<string?>();
+        IRenderedComponent<FileUploadExtended>? cut = null;
+        cut = RenderExtended(new(), async f => { widths.Add(cut!.FindAll(".progress-bar").FirstOrDefault()?.GetAttribute("style")); await Task.Yield(); });
+        await cut.FindAll("button").Single(b => b.TextContent.Contains("Envoyer")).ClickAsync(new());
+        Assert.Equal(new[] { null, "width: 41%", "width: 82%", "width: 100%", "width: 100%" }, widths);
+    }
+
+    [Fact]
+    public async Task FileUploadExtended_started_by_UploadStart_shows_a_cancel()
+    {
+        var seen = new List<string>();
+        var release = new TaskCompletionSource();
+        var cut = RenderExtended(seen, async f => { seen.Add($"{f.FullName} {f.Data.Length}"); await release.Task; });
+        cut.Render(ps => ps.Add(p => p.UploadStart, true));
+        cut.FindAll("button").Single(b => b.TextContent.Contains("Annuler")).Click();
+        await cut.InvokeAsync(release.SetResult);
+        cut.WaitForAssertion(() => Assert.Empty(cut.FindAll(".list_group_item_left")));
+        Assert.Equal(new[] { "a.pdf 1024", "cancel a.pdf" }, seen);
     }
 
     [Fact]

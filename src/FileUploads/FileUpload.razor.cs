@@ -134,7 +134,7 @@ namespace velmeTia.FileUploads
                         {
                             // The resized file replaces the original, so the size, total and
                             // content-type checks below apply to the resized file.
-                            fileToUpload = await fileToUpload.RequestImageFileAsync(fileExtension.Substring(1, fileExtension.Length - 1), MaxImgWidth, MaxImgHeight);
+                            fileToUpload = await fileToUpload.RequestImageFileAsync(fileToUpload.ContentType, MaxImgWidth, MaxImgHeight);
                         }
                     }
 

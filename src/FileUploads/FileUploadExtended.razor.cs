@@ -249,6 +249,7 @@ public class FileUploadExtended : ComponentBase
 				if(state == UploadingState.Cancel) 
 				{ 
 					Clear(); 
+					StateHasChanged();
 					return; 
 				}
 
@@ -257,6 +258,9 @@ public class FileUploadExtended : ComponentBase
 				CurrentProcessingFile.Data = fileData.Data.Skip((int)totalBytesRead).Take(chunkSize).ToArray();
 				totalBytesRead += CurrentProcessingFile.Data.Length;
 				await OnFileUploadPartial.InvokeAsync(CurrentProcessingFile);
+				// A parent's render doesn't reach this component, so the bars move only through
+				// this one.
+				StateHasChanged();
 			}
 			while (totalBytesRead < fileData.Data.Length);
 
@@ -267,6 +271,7 @@ public class FileUploadExtended : ComponentBase
 
 		// Done shows neither the send nor the cancel button until Clear resets the state.
 		state = UploadingState.Done;
+		StateHasChanged();
 		await OnFileUploadConpleted.InvokeAsync("");
 	}
 

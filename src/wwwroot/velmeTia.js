@@ -1,7 +1,8 @@
 // velmeTia: the global functions that the components call through IJSRuntime.
 
 // FileUpload, after its first render: a click on #btnfile opens the hidden #fileInput, and files
-// dropped on #btnfile go into that input, whose change event InputFile then handles.
+// dropped on #btnfile go into that input, whose change event InputFile then handles. A drop on a
+// disabled input, or one that carries no files (text, say), is ignored.
 window.inputFileEvent = function () {
     var zone = document.getElementById("btnfile");
     var input = document.getElementById("fileInput");
@@ -11,6 +12,7 @@ window.inputFileEvent = function () {
     zone.addEventListener("dragover", function (e) { e.preventDefault(); });
     zone.addEventListener("drop", function (e) {
         e.preventDefault();
+        if (input.disabled || !e.dataTransfer.files.length) return;
         input.files = e.dataTransfer.files;
         input.dispatchEvent(new Event("change", { bubbles: true }));
     });
