@@ -52,7 +52,8 @@ namespace velmeTia
          builder.OpenElement(0, "a");
          // The click handler is always attached, even when OnClick has no delegate.
          builder.AddAttribute(1, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => OnClick.InvokeAsync()));
-         builder.AddAttribute(2, "class", "cursor-pointer text-decoration-underline");
+         builder.AddAttribute(2, "class", "cursor-pointer text-decoration-underline " + GetCssClass());
+         builder.AddAttribute(4, "style", GetStyle());
          builder.AddContent(3, ChildContent);
          builder.CloseElement();
       }

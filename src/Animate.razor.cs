@@ -87,15 +87,6 @@ namespace velmeTia
 
       protected override void BuildRenderTree(RenderTreeBuilder builder)
       {
-         // This style rule targets the .animated class for the whole document. With several
-         // Animate instances, the rule rendered last decides the duration for all of them.
-         builder.OpenElement(0, "style");
-         builder.AddMarkupContent(1, "\r\n   .animated {\r\n      animation-duration: ");
-         builder.AddContent(2, AnimationDuration(Duration.ToString()));
-         builder.AddMarkupContent(3, ";\r\n   }\r\n");
-         builder.CloseElement();
-         builder.AddMarkupContent(4, "\r\n\r\n");
-
          builder.OpenElement(5, "div");
          // The caller's class and style go on the outer wrapper. fit-content keeps the wrapper as
          // wide as its content.
@@ -104,6 +95,8 @@ namespace velmeTia
          builder.OpenElement(8, "div");
          // Loop adds animation-infinite. Without it, the animation plays once.
          builder.AddAttribute(9, "class", $"animated {Name} {(Loop ? "animation-infinite" : "")}");
+         // Each Animate carries its own duration, so several on a page don't share one.
+         builder.AddAttribute(2, "style", $"animation-duration:{AnimationDuration(Duration.ToString())}");
          builder.AddContent(10, ChildContent);
          builder.CloseElement();
          builder.CloseElement();

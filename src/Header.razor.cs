@@ -18,8 +18,9 @@ namespace velmeTia
       protected override void BuildRenderTree(RenderTreeBuilder builder)
       {
          builder.OpenElement(0, "header");
-         // bg-white comes first so that the color class that follows can override it.
-         builder.AddAttribute(1, "class", $"bg-white {BootstrapColor("bg", bgColor)} {CustomClass}");
+         // bg-white only without a colour: both are !important in Bootstrap, where bg-white comes
+         // later, so it would hide the colour.
+         builder.AddAttribute(1, "class", $"{(bgColor == WebColor.None ? "bg-white" : BootstrapColor("bg", bgColor))} {CustomClass}");
          builder.AddAttribute(2, "style", CustomStyle);
          builder.OpenElement(3, "div");
          builder.AddAttribute(4, "class", "container-fluid");

@@ -66,12 +66,35 @@ public class DisplayTests : BunitContext
     public void Animate_and_HorizontalSpinner_set_their_classes()
     {
         var cut = Render<Animate>(ps => ps.Add(p => p.Animation, WebAnimation.Bounce).Add(p => p.Duration, 500).Add(p => p.Loop, true));
-        Assert.Contains("animation-duration: 500ms", cut.Find("style").TextContent);
+        Assert.Equal("animation-duration:500ms", cut.Find("div div").GetAttribute("style"));
         Assert.Equal("animated bounce animation-infinite", cut.Find("div div").ClassName);
         Assert.Contains("scale-left", Render<Animate>().Find("div div").ClassName);
 
         Assert.Equal(9, Render<HorizontalSpinner>().FindAll(".loader div").Count);
         Assert.NotNull(Render<HorizontalSpinner>(ps => ps.Add(p => p.Visible, false)).Find(".end"));
+    }
+
+    [Fact]
+    public void Animate_keeps_its_duration_beside_another()
+    {
+        var first = Render<Animate>(ps => ps.Add(p => p.Duration, 500));
+        var second = Render<Animate>(ps => ps.Add(p => p.Duration, 2000));
+        Assert.Equal(("animation-duration:500ms", "animation-duration:2000ms"), (first.Find("div div").GetAttribute("style"), second.Find("div div").GetAttribute("style")));
+        Assert.Empty(first.FindAll("style"));
+    }
+
+    [Fact]
+    public void A_takes_the_class_and_style_given_to_it()
+    {
+        var a = Render<A>(ps => ps.AddUnmatched("class", "fw-bold").AddUnmatched("style", "color:red")).Find("a");
+        Assert.Equal(("cursor-pointer text-decoration-underline fw-bold", "color:red"), (a.ClassName, a.GetAttribute("style")));
+    }
+
+    [Fact]
+    public void Header_is_white_only_without_a_colour()
+    {
+        Assert.Equal(new[] { "bg-dark" }, Render<Header>(ps => ps.Add(p => p.bgColor, WebColor.Dark)).Find("header").ClassList);
+        Assert.Equal(new[] { "bg-white" }, Render<Header>().Find("header").ClassList);
     }
 
     [Fact]
