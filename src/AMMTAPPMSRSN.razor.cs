@@ -22,7 +22,7 @@ namespace velmeTia
             byte slot = i;
             builder.OpenElement(2, "button");
             builder.AddAttribute(3, "type", "button");
-            builder.AddAttribute(4, "class", "btn btn-sm " + (Slots_List[slot] ? "active text-white " + BootstrapColor("bg", BGColor) : "btn-outline-secondary"));
+            builder.AddAttribute(4, "class", "btn btn-sm " + (Slots_List[slot] ? "active btn-secondary text-white " + BootstrapColor("bg", BGColor) : "btn-outline-secondary"));
             builder.AddAttribute(5, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => OnCheck(slot)));
             builder.AddContent(6, SlotNames[slot]);
             builder.CloseElement();

@@ -22,7 +22,7 @@ namespace velmeTia
       /// </summary>
       protected bool[] Slots_List { get; set; } = new bool[7];
 
-      protected override void OnInitialized()
+      protected override void OnParametersSet()
       {
          for (int i = 0; i <= 6; i++)
          {

@@ -2,6 +2,7 @@ using AmiLite.Enums;
 using Bunit;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
+using System.Globalization;
 using velmeTia.Binding;
 using Xunit;
 using static AmiLite.HtmlOptions;
@@ -96,6 +97,11 @@ public class BindingTests : BunitContext
         Assert.Equal(("1", "9", "0.5"), (input.GetAttribute("min"), input.GetAttribute("max"), input.GetAttribute("step")));
         input.Change("1.5");
         Assert.Equal(1.5, number);
+
+        var culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("fr-FR");
+        try { Assert.Equal("0.5", Render<DoubleFor>(ps => ps.Bind(p => p.Value, 0, v => { }).Add(p => p.Step, 0.5)).Find("input").GetAttribute("step")); }
+        finally { CultureInfo.CurrentCulture = culture; }
     }
 
     [Fact]
@@ -115,6 +121,13 @@ public class BindingTests : BunitContext
         Assert.Equal(new[] { "text-start", "text-center", "text-end" }, cut.FindAll("option").Select(o => o.TextContent));
         cut.Find("select").Change("center");
         Assert.Equal(TextAlign.center, align);
+    }
+
+    [Fact]
+    public void DropdownEnumFor_lists_an_aliased_value_once()
+    {
+        var cut = Render<DropdownEnumFor<CheckingState>>(ps => ps.Bind(p => p.Value, CheckingState.Check, v => { }));
+        Assert.Equal(3, cut.FindAll("option").Count);
     }
 
     [Fact]
@@ -182,6 +195,17 @@ public class BindingTests : BunitContext
         Assert.Contains("bg-danger", cut.Find(".lever").ClassName);
     }
 
+    [Fact]
+    public void SwitchEnumFor_follows_a_value_set_later()
+    {
+        var value = NonOui.Non;
+        var cut = Render<SwitchEnumFor>(ps => ps.Bind(p => p.Value, value, v => value = v).Add(p => p.Id, "sw"));
+        cut.Render(ps => ps.Add(p => p.Value, NonOui.Oui));
+        Assert.True(cut.Find("input").HasAttribute("checked"));
+        cut.Find("input").Change(false);
+        Assert.Equal(NonOui.Non, value);
+    }
+
     IRenderedComponent<SearchFor> RenderSearch(List<string> typed, List<string> picked, Action<string?> set)
     {
         return Render<SearchFor>(ps => ps
@@ -235,6 +259,20 @@ public class BindingTests : BunitContext
     }
 
     [Fact]
+    public void SearchFor_closes_on_focus_out_after_a_picked_item()
+    {
+        var cut = RenderSearch(new(), new(), v => { });
+        cut.Find("input").Focus();
+        cut.Find(".dropdown-item").MouseOver();
+        cut.Find(".dropdown-item").Click();
+        cut.Find("input").Input("n");
+        cut.Render(ps => ps.Add(p => p.List_Dropdown, new List<string> { "nancy" }));
+        Assert.Single(cut.FindAll(".dropdown-item"));
+        cut.Find("input").FocusOut();
+        Assert.Empty(cut.FindAll(".dropdown-item"));
+    }
+
+    [Fact]
     public void AMMTAPPMSRSN_toggles_slots_into_bits()
     {
         byte slots = 0;
@@ -248,5 +286,18 @@ public class BindingTests : BunitContext
         var buttons = shown.FindAll("button");
         Assert.Equal("TAP", buttons[6].TextContent);
         Assert.Equal(new[] { 0, 3 }, Enumerable.Range(0, 7).Where(i => buttons[i].ClassList.Contains("bg-primary")));
+    }
+
+    [Fact]
+    public void AMMTAPPMSRSN_follows_a_value_set_later()
+    {
+        byte slots = 0;
+        var cut = Render<AMMTAPPMSRSN>(ps => ps.Bind(p => p.Value, slots, v => slots = v));
+        cut.FindAll("button")[3].Click();
+        cut.FindAll("button")[5].Click();
+        Assert.Equal(40, slots);
+        cut.Render(ps => ps.Add(p => p.Value, (byte)9));
+        cut.FindAll("button")[1].Click();
+        Assert.Equal(11, slots);
     }
 }

@@ -105,6 +105,7 @@ public class ChoicesTests : BunitContext
         Assert.Equal(new[] { CheckState.Check }, changes);
         Assert.Contains("fas fa-circle", cut.Find("i").ClassName);
         Assert.Contains("text-light-dark", cut.Find("i").ClassName);
+        Assert.Equal(3, Render<RadioEnum<CheckingState>>().FindAll("label").Count);
     }
 
     [Fact]

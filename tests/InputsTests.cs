@@ -95,4 +95,16 @@ public class InputsTests : BunitContext
         cut.Find("input").Input("2024-03-05");
         Assert.Equal(new[] { new DateTime(2024, 3, 5) }, dates);
     }
+
+    [Fact]
+    public void DateTimeInput_focus_out_reports_only_a_complete_date()
+    {
+        var dates = new List<DateTime>();
+        var cut = Render<DateTimeInput>(ps => ps.Add(p => p.OnFocusOut, d => dates.Add(d)));
+        cut.Find("input").Input("2024-03-05");
+        cut.Find("input").FocusOut();
+        cut.Find("input").Input("");
+        cut.Find("input").FocusOut();
+        Assert.Equal(new[] { new DateTime(2024, 3, 5) }, dates);
+    }
 }

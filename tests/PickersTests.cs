@@ -100,6 +100,19 @@ public class PickersTests : BunitContext
     }
 
     [Fact]
+    public void DropdownDate_keeps_its_place_when_the_page_renders_again()
+    {
+        var picks = new List<DateTime>();
+        var cut = RenderDates(JSM.Jour, picks);
+        cut.FindAll("a.page-link")[1].Click();
+        cut.Render();
+        cut.FindAll("a.page-link")[1].Click();
+        cut.Render();
+        cut.FindAll("a.page-link")[0].Click();
+        Assert.Equal(new[] { Start.Date.AddDays(1), Start.Date.AddDays(2), Start.Date.AddDays(1) }, picks);
+    }
+
+    [Fact]
     public void DropdownDate_keeps_a_pick_within_range()
     {
         var picks = new List<DateTime>();
@@ -165,7 +178,11 @@ public class PickersTests : BunitContext
         cut.FindAll(".list-group-item")[2].Click();
         Assert.Equal(new[] { VerticalAlign.top }, picks);
         Assert.Empty(cut.FindAll(".list-group-item"));
-        Assert.Contains("align-middle", cut.Find(".form-control").TextContent);
+        Assert.Contains("align-top", cut.Find(".form-control").TextContent);
+
+        var aliased = Render<Select_Enum<CheckingState>>();
+        aliased.Find(".form-control").Click();
+        Assert.Equal(3, aliased.FindAll(".list-group-item").Count);
     }
 
     [Fact]

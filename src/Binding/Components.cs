@@ -209,6 +209,8 @@ public class SearchBase : InputBase<string>
     protected async Task Dropdown_Item_Onclick(string value)
     {
         Selected_From_Dropdown = true;
+        // The clicked item is removed, so its mouseout never comes.
+        Cursor_Is_On_Dropdown = false;
         // The chosen value is stored in upper case, and the callback receives this upper-case
         // text.
         CurrentValue = value.ToUpper();
@@ -239,19 +241,11 @@ public class SearchBase : InputBase<string>
 /// </summary>
 public class SwitchEnumForBase : InputBase<NonOui>
 {
-    protected bool Checked_OnInitialized;
     [Parameter, Required] public string? Id { get; set; }
     [Parameter] public WebColor BGColor { get; set; }
     [Parameter] public bool Disabled { get; set; }
     [Parameter] public RenderFragment? ChildContent { get; set; }
     [Parameter] public string? CustomClass { get; set; }
-
-    protected override void OnInitialized()
-    {
-        // The checked state is read once, at initialization, so later changes to the bound value
-        // do not move the switch.
-        Checked_OnInitialized = CurrentValue == Oui ? true : false;
-    }
 
     protected void Switch_Onchange(bool SwitchedOn)
     {

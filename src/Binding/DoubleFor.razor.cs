@@ -26,9 +26,9 @@ namespace velmeTia.Binding
 			builder.AddAttribute(5, "class", "form-control " + BootstrapSize("form-control", Size));
 			builder.AddAttribute(6, "type", "number");
 			builder.AddAttribute(7, "id", Id);
-			builder.AddAttribute(8, "max", Max);
-			builder.AddAttribute(9, "min", Min);
-			builder.AddAttribute(10, "step", Step);
+			builder.AddAttribute(8, "max", BindConverter.FormatValue(Max, CultureInfo.InvariantCulture));
+			builder.AddAttribute(9, "min", BindConverter.FormatValue(Min, CultureInfo.InvariantCulture));
+			builder.AddAttribute(10, "step", BindConverter.FormatValue(Step, CultureInfo.InvariantCulture));
 			builder.AddAttribute(11, "required", IsRequired);
 			// oninput reports every keystroke as raw text to Callback_Oniput; the bound value only
 			// changes on onchange.

@@ -35,15 +35,14 @@ namespace velmeTia.Binding
 			// TValue is left to the base class.
 			builder.AddAttribute(12, "onchange", EventCallback.Factory.CreateBinder<string>(this, value => CurrentValueAsString = value, CurrentValueAsString));
 
-			foreach (Enum item in Enum.GetValues(typeof(TValue)))
+			foreach (Enum item in Enum.GetValues(typeof(TValue)).Cast<Enum>().Distinct())
 			{
 				builder.OpenElement(13, "option");
 				// Only a member literally named "None" can be disabled; enums without one are
 				// unaffected by FirstChoiceDisabled.
 				builder.AddAttribute(14, "disabled", FirstChoiceDisabled && item.ToString() == "None");
 				builder.AddAttribute(15, "value", item);
-				// Selection is matched by name, so two members sharing one number both match if
-				// either is current.
+				// Selection is matched by name; members sharing one number are listed once.
 				builder.AddAttribute(16, "selected", CurrentValue.ToString() == item.ToString());
 				builder.AddContent(17, item.GetDescription());
 				builder.CloseElement();

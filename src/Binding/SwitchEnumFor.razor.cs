@@ -26,9 +26,8 @@ namespace velmeTia.Binding
 			builder.AddAttribute(6, "id", Id);
 			// e.Value is cast straight to bool, so the checkbox change event must carry a boolean.
 			builder.AddAttribute(7, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, (ChangeEventArgs e) => Switch_Onchange((bool)e.Value)));
-			// Checked state comes from Checked_OnInitialized, not from CurrentValue, so changing
-			// the value from outside does not move the box.
-			builder.AddAttribute(8, "checked", Checked_OnInitialized);
+			// Checked state comes from the current value, so a value set later moves the box too.
+			builder.AddAttribute(8, "checked", CurrentValue == NonOui.Oui);
 			builder.CloseElement();
 
 			builder.AddMarkupContent(9, "\r\n   ");

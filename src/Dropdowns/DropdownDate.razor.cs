@@ -24,6 +24,7 @@ public class DropdownDate : ComponentBase
     List<string> dates;
     private DateTime _DateDeb;
     private DateTime _DateFin;
+    private (DateTime, AmiLite.Enums.JSM, AmiLite.DateBeginEnd[]) _BuiltFrom;
 
     #endregion
 
@@ -146,11 +147,15 @@ public class DropdownDate : ComponentBase
     }
     protected override void OnParametersSet()
     {
+        // The list and the position are rebuilt only when StartDate, Mode or Periods change, so a
+        // parent's render (such as the one its EventCallback causes) keeps the pick.
+        if (dates != null && _BuiltFrom == (StartDate, Mode, Periods))
+            return;
+        _BuiltFrom = (StartDate, Mode, Periods);
+
         // Dates de la liste deroulente
         dates = new List<string>();
 
-        // Resetting from StartDate on every parameter set means any pick made with the arrows or
-        // the list is lost when the parent re-renders with the same StartDate.
         _ValueDate = StartDate;
 
         // fixe l'intervalle de date passer et future dans le dropdown,

@@ -43,10 +43,13 @@ namespace velmeTia.Inputs
     }
 
     /// <summary>
-    /// Parsed with the current culture. Null text gives DateTime.MinValue, and text that cannot be
-    /// parsed throws FormatException.
+    /// Parsed as the input handler does: text that is not a complete date raises nothing.
     /// </summary>
-    async Task Input_FocusOut(string? value) => await OnFocusOut.InvokeAsync(Convert.ToDateTime(value));
+    async Task Input_FocusOut(string? value)
+    {
+      if (DateTime.TryParseExact(value, "yyyy-MM-dd", null, DateTimeStyles.None, out DateTime date))
+        await OnFocusOut.InvokeAsync(date);
+    }
     async Task Input_Input(string? value)
     {
       // Only a complete four-digit-year, month and day value is accepted. Empty or partial input

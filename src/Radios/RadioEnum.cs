@@ -55,7 +55,7 @@ public class RadioEnum<TValue> : ComponentBase
       __builder.AddAttribute(2, "Attributes", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Collections.Generic.Dictionary<string, object>>(Attributes));
       __builder.AddAttribute(3, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) => {
 
-         foreach (Enum@enum in Enum.GetValues(typeof(TValue)))
+         foreach (Enum@enum in Enum.GetValues(typeof(TValue)).Cast<Enum>().Distinct())
          {
             int e = Convert.ToInt32(@enum);
             if (HideValue0 && e <= 0) continue;

@@ -51,7 +51,7 @@ public class Select_Enum<TValue> : ComponentBase
       if (!selectedDone && !string.IsNullOrEmpty(EmptyValue)) {
       __builder2.AddMarkupContent(10, "<button type=\"button\" class=\"list-group-item list-group-item-action\">...</button>");
       }
-        foreach (Enum item in Enum.GetValues(typeof(TValue)))
+        foreach (Enum item in Enum.GetValues(typeof(TValue)).Cast<Enum>().Distinct())
         {
             if (Exclude.Contains(Convert.ToInt32(item))) continue;
             var temp = item.Cast<TValue>();
@@ -80,6 +80,7 @@ public class Select_Enum<TValue> : ComponentBase
    private async Task Select_Onclick(TValue value)
    {
       selectedDone = true;
+      Value = value;
       await OnChange.InvokeAsync(value);
    }
    #endregion
