@@ -108,7 +108,7 @@ namespace velmeTia
          builder.AddAttribute(1, "class", $"btn-group w-100 {GetCssClass()}");
          // The margin number is placed after "0.", so 3 gives 0.3rem. Values of 10 or more do not
          // scale up; 10 gives 0.10rem.
-         builder.AddAttribute(2, "style", $"margin-top:0.{Margin_top}rem ;margin-bottom:0.{Margin_bottom}rem {GetStyle()}");
+         builder.AddAttribute(2, "style", $"margin-top:0.{Margin_top}rem ;margin-bottom:0.{Margin_bottom}rem; {GetStyle()}");
          // The two branches differ only by the disabled attribute. They use separate sequence
          // numbers, so toggling Disabled rebuilds the input.
          if (Disabled)
@@ -136,7 +136,7 @@ namespace velmeTia
          }
          builder.OpenElement(18, "label");
          builder.AddAttribute(19, "class", "elem-form-group-label-up");
-         builder.AddAttribute(20, "for", Id);
+         builder.AddAttribute(20, "for", GetId());
          builder.AddContent(21, Label);
          builder.CloseElement();
          builder.CloseElement();

@@ -111,7 +111,7 @@ namespace velmeTia
         {
             // Margins are written as a decimal fraction of rem, so 3 becomes 0.3rem and 12 becomes
             // 0.12rem. The caller's style is appended after the margins.
-            string style = $"margin-top:0.{Margin_top}rem ;margin-bottom:0.{Margin_bottom}rem {GetStyle()}";
+            string style = $"margin-top:0.{Margin_top}rem ;margin-bottom:0.{Margin_bottom}rem; {GetStyle()}";
             // DateTime.MinValue is treated as "no time chosen", so the placeholder text is shown
             // instead of 00:00.
             string value = Value == DateTime.MinValue ? "hh:mm" : Value.ToString("HH:mm");
@@ -128,15 +128,15 @@ namespace velmeTia
             builder.AddAttribute(8, "autocomplete", "off");
             builder.AddAttribute(9, "disabled", Disabled);
             builder.AddAttribute(10, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, OnChangeEvent));
+            // The other attributes go on the input; class and style are already on the group.
+            builder.AddMultipleAttributes(16, Attributes?.Where(a => a.Key != "class" && a.Key != "style"));
             builder.CloseElement();
 
             builder.AddMarkupContent(11, "\r\n   ");
 
             builder.OpenElement(12, "label");
             builder.AddAttribute(13, "class", "elem-form-group-label-up");
-            // The label points at the Id parameter, not GetId(). When the id is set through
-            // Attributes instead, the label is not linked to the input.
-            builder.AddAttribute(14, "for", Id);
+            builder.AddAttribute(14, "for", GetId());
             builder.AddContent(15, Label);
             builder.CloseElement();
 

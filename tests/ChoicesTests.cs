@@ -90,6 +90,11 @@ public class ChoicesTests : BunitContext
         var disabled = RenderRadio(changes, true);
         disabled.FindAll("i")[1].Click();
         Assert.Single(changes);
+
+        // A group enabled later enables its items.
+        disabled.Render(ps => ps.Add(p => p.Disabled, false));
+        disabled.FindAll("i")[1].Click();
+        Assert.Equal(new[] { 2, 2 }, changes);
     }
 
     [Fact]
@@ -117,6 +122,10 @@ public class ChoicesTests : BunitContext
         cut.Find("label.switch").Click();
         cut.Find("label.switch_label").Click();
         Assert.Equal(new[] { true, false }, seen);
+
+        // The hidden checkbox follows Checked and Disabled set later.
+        cut.Render(ps => ps.Add(p => p.Checked, true).Add(p => p.Disabled, true));
+        Assert.True(cut.Find("input").HasAttribute("checked") && cut.Find("input").HasAttribute("disabled"));
 
         var disabled = Render<Switch>(ps => ps.Add(p => p.Disabled, true).Add(p => p.EventCallback, b => seen.Add(b)));
         disabled.Find("label.switch").Click();

@@ -26,6 +26,9 @@ public class InputsTests : BunitContext
         cut.Find("input").FocusOut();
         cut.Find("i.fa-search").Click();
         Assert.Equal(new[] { "input Lyon", "key n", "out Lyon", "icon Lyon" }, seen);
+        cut.Render(ps => ps.Add(p => p.Value, "Brest"));
+        cut.Find("input").FocusOut();
+        Assert.Equal("out Brest", seen[^1]);
         Assert.NotNull(Render<Input>(ps => ps.Add(p => p.MultiLine_Rows, 3)).Find("textarea[rows='3']"));
     }
 
@@ -52,7 +55,9 @@ public class InputsTests : BunitContext
         color.Find("input").FocusOut();
         area.Find("textarea").Input("ligne");
         area.Find("textarea").FocusOut();
-        Assert.Equal(new[] { "a", "icon a", "secret", "#ff0000", "ligne" }, seen);
+        textbox.Render(ps => ps.Add(p => p.Value, "b"));
+        textbox.Find("input").FocusOut();
+        Assert.Equal(new[] { "a", "icon a", "secret", "#ff0000", "ligne", "b" }, seen);
     }
 
     [Theory]

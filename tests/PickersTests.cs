@@ -15,7 +15,8 @@ public class PickersTests : BunitContext
     public void DatePicker_reports_yyyyMMdd()
     {
         var seen = new List<string>();
-        var cut = Render<DatePicker>(ps => ps.Add(p => p.OnChange, s => seen.Add(s)));
+        var cut = Render<DatePicker>(ps => ps.Add(p => p.OnChange, s => seen.Add(s)).AddUnmatched("style", "color:red"));
+        Assert.EndsWith("margin-bottom:0.3rem; color:red", cut.Find("div").GetAttribute("style"));
         cut.Find("input").Change("2024-03-05");
         cut.Find("input").Change("");
         Assert.Equal(new[] { "20240305", "" }, seen);
@@ -25,7 +26,10 @@ public class PickersTests : BunitContext
     public void HourPicker_reports_HHmm_and_keeps_the_date()
     {
         var seen = new List<string>();
-        var cut = Render<HourPicker>(ps => ps.Add(p => p.Value, new DateTime(2024, 5, 3, 17, 45, 12)).Add(p => p.OnChange, s => seen.Add(s)));
+        var cut = Render<HourPicker>(ps => ps.Add(p => p.Value, new DateTime(2024, 5, 3, 17, 45, 12)).Add(p => p.OnChange, s => seen.Add(s))
+            .AddUnmatched("style", "color:red").AddUnmatched("step", "60"));
+        Assert.EndsWith("margin-bottom:0.3rem; color:red", cut.Find("div").GetAttribute("style"));
+        Assert.Equal("60", cut.Find("input").GetAttribute("step"));
         cut.Find("input").Change("9:05");
         Assert.Equal(new DateTime(2024, 5, 3, 9, 5, 0), cut.Instance.Value);
         cut.Find("input").Change("");
@@ -135,8 +139,9 @@ public class PickersTests : BunitContext
         Assert.Equal(new[] { "T1", "T2", "T3" }, cut.FindAll("option").Select(o => o.TextContent));
         Assert.Equal("T2", cut.Find("option[selected]").TextContent);
         cut.FindAll("a.page-link")[1].Click();
+        cut.FindAll("a.page-link")[1].Click();
         cut.Find("select").Change("T1");
-        Assert.Equal(new[] { periods[2].Begin, periods[0].Begin }, picks);
+        Assert.Equal(new[] { periods[2].Begin, periods[2].Begin, periods[0].Begin }, picks);
     }
 
     [Fact]
@@ -197,10 +202,11 @@ public class PickersTests : BunitContext
     public void Select_ObjetId_shows_Choix_then_reports_the_pick()
     {
         ObjetId? picked = null;
-        var items = new[] { new ObjetId { Id = 1, Objet = "Brest" }, new ObjetId { Id = 2, Objet = "Quimper" } };
+        var items = new[] { new ObjetId { Id = 1, Objet = "<b>Brest</b>" }, new ObjetId { Id = 2, Objet = "Quimper" } };
         var cut = Render<Select_ObjetId>(ps => ps.Add(p => p.Items, items).Add(p => p.EventCallback_OnChange, o => picked = o));
         Assert.Contains("Choix", cut.Find(".form-control").TextContent);
         cut.Find(".form-control").Click();
+        Assert.Equal("<b>Brest</b>", cut.FindAll(".list-group-item")[0].TextContent);
         cut.FindAll(".list-group-item")[1].Click();
         Assert.Same(items[1], picked);
         Assert.Contains("Quimper", cut.Find(".form-control").TextContent);

@@ -17,9 +17,8 @@ namespace velmeTia.Binding
 		{
 			builder.OpenElement(0, "div");
 			builder.AddAttribute(1, "class", "btn-group w-100 " + CssClass);
-			// GetStyle output follows the bottom margin with no separating semicolon, so it must
-			// start with one to be read as its own rule.
-			builder.AddAttribute(2, "style", $"margin-top:0.{Margin_top}rem ;margin-bottom:0.{Margin_bottom}rem {GetStyle()}");
+			// GetStyle output follows the bottom margin after a semicolon, as its own rules.
+			builder.AddAttribute(2, "style", $"margin-top:0.{Margin_top}rem ;margin-bottom:0.{Margin_bottom}rem; {GetStyle()}");
 
 			builder.OpenElement(3, "input");
 			builder.AddAttribute(4, "readonly", ReadOnly);
@@ -28,7 +27,7 @@ namespace velmeTia.Binding
 			builder.AddAttribute(6, "type", InputTypeStr(InputType));
 			builder.AddAttribute(7, "id", Id);
 			builder.AddAttribute(8, "required", IsRequired);
-			builder.AddAttribute(9, "autocomplete", "false");
+			builder.AddAttribute(9, "autocomplete", "off");
 			builder.AddAttribute(10, "disabled", Disabled);
 			// Callback_Oniput gets each keystroke as text; SearchFor relies on this to refresh its
 			// suggestions.

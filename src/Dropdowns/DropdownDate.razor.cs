@@ -141,9 +141,8 @@ public class DropdownDate : ComponentBase
         if (_ValueDate > _DateFin)
             _ValueDate = _DateFin;
 
-        // Fire-and-forget: the returned task is not awaited, so a failing callback is not seen
-        // here.
-        EventCallback.InvokeAsync(_ValueDate);
+        // The returned task is not awaited, so a failing callback goes to the renderer.
+        EventCallback.InvokeAsync(_ValueDate).ContinueWith(t => DispatchExceptionAsync(t.Exception!.InnerException!), TaskContinuationOptions.OnlyOnFaulted);
     }
     protected override void OnParametersSet()
     {
@@ -326,9 +325,9 @@ public class DropdownDate : ComponentBase
             case AmiLite.Enums.JSM.Periodique:
                 var DateTmp = _ValueDate;
 
-                // Next period starting after the current value; at the last period this is null
-                // and Element.Begin throws.
-                var Element = Periods.FirstOrDefault(x => DateTmp < x.Begin);
+                // Next period starting after the current value; at the last period it stays there
+                // and the same value is re-sent.
+                var Element = Periods.FirstOrDefault(x => DateTmp < x.Begin) ?? Periods.Last();
                 DateTmp = Element.Begin;
                 if (DateTmp <= _DateFin)
                     _ValueDate = DateTmp;

@@ -14,6 +14,8 @@ namespace velmeTia.Inputs
     public Dictionary<string, object?> Attributes { get; set; } = new();
 
     private string? ValueTemp;
+    /// <summary>Value as the parent last passed it.</summary>
+    private string? ValueGiven;
 
     [Parameter]
     public string? Label { get; set; }
@@ -44,6 +46,13 @@ namespace velmeTia.Inputs
       // Read only at initialisation. TryAdd keeps a disabled attribute the caller already
       // supplied.
       if (Disabled) Attributes.TryAdd("disabled", "disabled");
+    }
+
+    protected override void OnParametersSet()
+    {
+      // A Value the parent changes replaces the typed text; the same Value passed again keeps it.
+      if (Value != ValueGiven)
+        ValueTemp = ValueGiven = Value;
     }
 
     async Task OnkeyUp(string? value) => await EventCallback_OnkeyUp.InvokeAsync(value);

@@ -14,6 +14,8 @@ namespace velmeTia.Inputs
     public Dictionary<string, object?> Attributes { get; set; } = new();
 
     private string? ValueTemp;
+    /// <summary>Value as the parent last passed it.</summary>
+    private string? ValueGiven;
 
     [Parameter]
     public string? Label { get; set; }
@@ -46,6 +48,13 @@ namespace velmeTia.Inputs
       // Checked once at initialisation. TryAdd leaves a caller-supplied disabled attribute
       // untouched.
       if (Disabled) Attributes.TryAdd("disabled", "disabled");
+    }
+
+    protected override void OnParametersSet()
+    {
+      // A Value the parent changes replaces the typed text; the same Value passed again keeps it.
+      if (Value != ValueGiven)
+        ValueTemp = ValueGiven = Value;
     }
 
     async Task OnkeyUp(string? value) => await EventCallback_OnkeyUp.InvokeAsync(value);

@@ -13,10 +13,13 @@ public partial class Input : ComponentBase
 {
     private string Id;
     /// <summary>
-    /// Latest text seen by OnInput. Focus-out and icon clicks report this, not Value, so the parent
-    /// gets what is typed even before the change event updates Value.
+    /// Latest text seen by OnInput, or the Value the parent last changed. Focus-out and icon clicks
+    /// report this, not Value, so the parent gets what is typed even before the change event
+    /// updates Value.
     /// </summary>
     private string ValueTemp;
+    /// <summary>Value as the parent last passed it.</summary>
+    private string ValueGiven;
 
     [Parameter(CaptureUnmatchedValues = true)]
     public Dictionary<string, object> Attributes { get; set; } = new();
@@ -92,6 +95,9 @@ public partial class Input : ComponentBase
 
     protected override void OnParametersSet()
     {
+        // A Value the parent changes replaces the typed text; the same Value passed again keeps it.
+        if (Value != ValueGiven)
+            ValueTemp = ValueGiven = Value;
         base.OnParametersSet();
     }
 

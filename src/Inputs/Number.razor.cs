@@ -11,6 +11,8 @@ namespace velmeTia.Inputs;
 public partial class Number : ComponentBase
 {
     private int ValueTemp;
+    /// <summary>Value as the parent last passed it.</summary>
+    private int ValueGiven;
 
     [Parameter(CaptureUnmatchedValues = true)]
     public Dictionary<string, object> Attributes { get; set; } = new();
@@ -44,6 +46,17 @@ public partial class Number : ComponentBase
 
         if (Disabled)
             _ = Attributes.TryAdd("disabled", "disabled");
+    }
+
+    protected override void OnParametersSet()
+    {
+        // A Value the parent changes replaces the typed number, by the same rule as above; the
+        // same Value passed again keeps it.
+        if (Value != ValueGiven)
+        {
+            ValueGiven = Value;
+            ValueTemp = Value > 9999999 ? 0 : Value > 0 ? Value : 0;
+        }
     }
 
     private void OnInput(string value)

@@ -11,6 +11,8 @@ namespace velmeTia.Inputs;
 public partial class PostalCode : ComponentBase
 {
     private string ValueTemp;
+    /// <summary>Value as the parent last passed it.</summary>
+    private string ValueGiven;
 
     [Parameter(CaptureUnmatchedValues = true)]
     public Dictionary<string, object> Attributes { get; set; } = new();
@@ -49,6 +51,13 @@ public partial class PostalCode : ComponentBase
 
         if (Disabled)
             _ = Attributes.TryAdd("disabled", "disabled");
+    }
+
+    protected override void OnParametersSet()
+    {
+        // A Value the parent changes replaces the typed text; the same Value passed again keeps it.
+        if (Value != ValueGiven)
+            ValueTemp = ValueGiven = Value;
     }
 
     private async Task OnkeyUp(string value)

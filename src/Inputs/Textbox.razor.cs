@@ -10,6 +10,8 @@ namespace velmeTia.Inputs;
 public partial class Textbox : ComponentBase
 {
     private string ValueTemp;
+    /// <summary>Value as the parent last passed it.</summary>
+    private string ValueGiven;
 
     [Parameter(CaptureUnmatchedValues = true)]
     public Dictionary<string, object> Attributes { get; set; } = new();
@@ -50,6 +52,13 @@ public partial class Textbox : ComponentBase
         // Applied once at initialization, and an existing "disabled" entry is kept.
         if (Disabled)
             _ = Attributes.TryAdd("disabled", "disabled");
+    }
+
+    protected override void OnParametersSet()
+    {
+        // A Value the parent changes replaces the typed text; the same Value passed again keeps it.
+        if (Value != ValueGiven)
+            ValueTemp = ValueGiven = Value;
     }
 
     private async Task OnkeyUp(string value)

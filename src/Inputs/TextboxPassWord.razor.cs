@@ -13,10 +13,13 @@ namespace velmeTia.Inputs
     public class TextboxPassword : ComponentBase
     {
         /// <summary>
-        /// Holds the last value seen from input events. The focus-out and icon callbacks send this
-        /// instead of Value, so they report what was typed even if the parent never writes it back.
+        /// Holds the last value seen from input events, or a new Value passed in. The focus-out and
+        /// icon callbacks send this instead of Value, so they report what was typed even if the
+        /// parent never writes it back.
         /// </summary>
         private string ValueTemp;
+        /// <summary>Value as the parent last passed it.</summary>
+        private string ValueGiven;
 
         [Parameter]
         public string Label { get; set; }
@@ -58,6 +61,14 @@ namespace velmeTia.Inputs
                 // this entry.
                 Attributes.TryAdd("disabled", "disabled");
             }
+        }
+
+        protected override void OnParametersSet()
+        {
+            // A Value the parent changes replaces the typed text; the same Value passed again
+            // keeps it.
+            if (Value != ValueGiven)
+                ValueTemp = ValueGiven = Value;
         }
 
         private async Task OnkeyUp(string value)

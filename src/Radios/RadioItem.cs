@@ -27,11 +27,10 @@ public class RadioItem : ComponentBase
          throw new ArgumentNullException(nameof(Parent), $"RadioItem must exist within a Radio");
       base.OnInitialized();
       Parent.AddItem(this);
-      if (Parent.Disabled) Disabled = true;
    }
    private async Task OnClick()
    {
-      if (Disabled) return;
+      if (Disabled || Parent.Disabled) return;
       await Parent.Select(Id);
    }
    protected string GetCssClass()
@@ -54,13 +53,13 @@ public class RadioItem : ComponentBase
       __builder.AddAttribute(1, "class", "mx-2");
       __builder.OpenElement(2, "i");
       __builder.AddAttribute(3, "class", (Parent.SelectedId == Id ? "fas fa-circle" : "far fa-circle") + " " + HtmlOptions.BootstrapColor("text", Parent.RadioColor_()));
-      __builder.AddAttribute(4, "style", Disabled ? "opacity:0.6" : "cursor:pointer");
+      __builder.AddAttribute(4, "style", Disabled || Parent.Disabled ? "opacity:0.6" : "cursor:pointer");
       __builder.AddAttribute(5, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, OnClick));
       __builder.CloseElement();
       __builder.AddMarkupContent(6, "\r\n   ");
       __builder.OpenElement(7, "span");
       __builder.AddAttribute(8, "class", AmiLite.HtmlOptions.BootstrapColor("text", Parent.Color) + " " + (Parent.SelectedId == Id ? "fw-bold" : ""));
-      __builder.AddAttribute(9, "style", Disabled ? "opacity:0.6;cursor:default" : "cursor:pointer");
+      __builder.AddAttribute(9, "style", Disabled || Parent.Disabled ? "opacity:0.6;cursor:default" : "cursor:pointer");
       __builder.AddAttribute(10, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, OnClick));
       __builder.AddContent(11, ChildContent);
       __builder.CloseElement();

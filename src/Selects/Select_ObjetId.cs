@@ -78,7 +78,7 @@ public class Select_ObjetId : ComponentBase
         __builder2.AddAttribute(11, "type", "button");
         __builder2.AddAttribute(12, "class", "list-group-item list-group-item-action");
         __builder2.AddAttribute(13, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, (__e) => Select_Onclick(item)));
-        __builder2.AddContent(14, (Microsoft.AspNetCore.Components.MarkupString)item.Objet);
+        __builder2.AddContent(14, item.Objet);
         __builder2.CloseElement();
             }
         }

@@ -37,12 +37,12 @@ public class Switch : ComponentBase
 
     #endregion
 
-    protected override void OnInitialized()
+    protected override void OnParametersSet()
     {
-        // Runs once, so later changes to Checked or Disabled do not add or remove these
-        // attributes. TryAdd keeps any value the caller already passed.
-        if (Checked) Attributes.TryAdd("checked", "checked");
-        if (Disabled) Attributes.TryAdd("disabled", "disabled");
+        // Runs on every parameter set, so the attributes follow Checked and Disabled. TryAdd keeps
+        // any value the caller already passed.
+        if (Checked) Attributes.TryAdd("checked", "checked"); else Attributes.Remove("checked");
+        if (Disabled) Attributes.TryAdd("disabled", "disabled"); else Attributes.Remove("disabled");
     }
 
     /// <summary>
@@ -66,28 +66,26 @@ public class Switch : ComponentBase
     }
 
     /// <summary>
-    /// Removing "class" keeps AddMultipleAttributes from overwriting the merged "switch ..." class.
-    /// After one render the key is gone, so a later render only gets "switch ".
+    /// AddMultipleAttributes leaves "class" out, so it doesn't overwrite the merged "switch ..."
+    /// class.
     /// </summary>
     protected string GetCssClass()
     {
         if (Attributes is not null && Attributes.TryGetValue("class", out object? val) && !string.IsNullOrEmpty(Convert.ToString(val)))
         {
-            Attributes.Remove("class");
             return $"{val}";
         }
         return "";
     }
 
     /// <summary>
-    /// Same removal as for "class": the caller's style is appended after "display : none; " rather
-    /// than replacing it.
+    /// Left out the same way as "class": the caller's style is appended after "display : none; "
+    /// rather than replacing it.
     /// </summary>
     protected string GetStyle()
     {
         if (Attributes is not null && Attributes.TryGetValue("style", out object? val) && !string.IsNullOrEmpty(Convert.ToString(val)))
         {
-            Attributes.Remove("style");
             return $"{val}";
         }
         return "";
@@ -107,7 +105,7 @@ public class Switch : ComponentBase
         builder.AddAttribute(7, "type", "checkbox");
         builder.AddAttribute(8, "class", "switch " + GetCssClass());
         builder.AddAttribute(9, "style", "display : none; " + GetStyle());
-        builder.AddMultipleAttributes(10, Attributes);
+        builder.AddMultipleAttributes(10, Attributes.Where(a => a.Key != "class" && a.Key != "style"));
         builder.CloseElement();
 
         builder.AddMarkupContent(11, "\r\n      ");
