@@ -20,10 +20,12 @@ public class BindingTests : BunitContext
             .Bind(p => p.Value, text, v => text = v)
             .Add(p => p.Label, "Nom")
             .Add(p => p.InputType, WebInputType.Search)
-            .Add(p => p.Callback_Oniput, (string s) => typed.Add(s)));
+            .Add(p => p.Callback_Oniput, (string s) => typed.Add(s))
+            .AddUnmatched("style", "color:red"));
 
         var input = cut.Find("input");
         Assert.Equal("search", input.GetAttribute("type"));
+        Assert.EndsWith("rem; color:red", cut.Find("div").GetAttribute("style"));
         Assert.Contains("Nom", cut.Find("label").TextContent);
         input.Input("Du");
         input.Change("Dupont");
@@ -232,6 +234,11 @@ public class BindingTests : BunitContext
         Assert.Equal(new[] { "NICE" }, picked);
         Assert.Equal("NICE", value);
         Assert.Empty(cut.FindAll(".dropdown-item"));
+
+        // A page that passes no list gets a search box with no suggestions.
+        var bare = Render<SearchFor>(ps => ps.Bind(p => p.Value, null, v => { }));
+        bare.Find("input").Focus();
+        Assert.Empty(bare.FindAll(".dropdown-item"));
     }
 
     [Fact]

@@ -134,6 +134,15 @@ public class FileUploadTests : BunitContext
     }
 
     [Fact]
+    public async Task FileUploadExtended_UploadStart_hands_a_failure_to_the_renderer()
+    {
+        var cut = RenderExtended(new(), f => throw new InvalidOperationException("refus"));
+        cut.Render(ps => ps.Add(p => p.UploadStart, true));
+        var error = await Renderer.UnhandledException.WaitAsync(TimeSpan.FromSeconds(5));
+        Assert.Equal("refus", error.Message);
+    }
+
+    [Fact]
     public async Task FileUploadExtended_delete_and_cancel_between_chunks()
     {
         var seen = new List<string>();
@@ -143,7 +152,10 @@ public class FileUploadTests : BunitContext
         Assert.Equal(new[] { "a.pdf", "c.pdf" }, cut.FindAll(".list_group_item_left span span").Select(s => s.TextContent));
 
         var upload = cut.FindAll("button").Single(b => b.TextContent.Contains("Envoyer")).ClickAsync(new());
+        // No new pick, which would clear the list, until the upload stops.
+        Assert.True(cut.Find("input[type=file]").HasAttribute("disabled"));
         cut.FindAll("button").Single(b => b.TextContent.Contains("Annuler")).Click();
+        Assert.True(cut.Find("input[type=file]").HasAttribute("disabled"));
         release.SetResult();
         await upload;
         cut.WaitForAssertion(() => Assert.Empty(cut.FindAll(".list_group_item_left")));

@@ -55,7 +55,7 @@ namespace velmeTia.Binding
             builder.AddAttribute(4, "type", "checkbox");
             builder.AddAttribute(5, "id", Id);
             builder.AddAttribute(6, "onchange",
-                EventCallback.Factory.Create<ChangeEventArgs>(this, (ChangeEventArgs e) => { Checkbox_Onchange((bool)e.Value!); }));
+                EventCallback.Factory.Create<ChangeEventArgs>(this, (ChangeEventArgs e) => Checkbox_Onchange((bool)e.Value!)));
             builder.AddAttribute(7, "checked", Checked_OnInitialized);
             builder.AddAttribute(8, "disabled", Disabled);
             builder.CloseElement();

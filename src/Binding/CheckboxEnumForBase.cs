@@ -12,7 +12,7 @@ namespace velmeTia.Binding
     {
         protected override bool TryParseValueFromString(string value, [MaybeNullWhen(false)] out NonOui result, [NotNullWhen(false)] out string validationErrorMessage)
         {
-            result = (NonOui)Convert.ChangeType(value, typeof(NonOui));
+            result = Enum.Parse<NonOui>(value);
             validationErrorMessage = null;
             return true;
         }

@@ -178,8 +178,8 @@ public class SearchBase : InputBase<string>
             Dropdown_Is_Open = false;
             return;
         }
-        // List_Dropdown must not be null here, or Any() throws.
-        Dropdown_Is_Open = List_Dropdown!.Any() && Textbox_Focus;
+        // A page that passes no list has no suggestions.
+        Dropdown_Is_Open = List_Dropdown?.Any() == true && Textbox_Focus;
     }
 
     protected async Task Textbox_Oniput(string value)
@@ -255,9 +255,9 @@ public class SwitchEnumForBase : InputBase<NonOui>
     protected override bool TryParseValueFromString(string? value, [MaybeNullWhen(false)] out NonOui result,
         [NotNullWhen(false)] out string? validationErrorMessage)
     {
-        // Convert.ChangeType throws if the text is not convertible, so failure is never reported
-        // as false.
-        result = (NonOui)Convert.ChangeType(value, typeof(NonOui));
+        // Enum.Parse takes a member's name or number and throws on other text, so failure is never
+        // reported as false.
+        result = Enum.Parse<NonOui>(value!);
         validationErrorMessage = null;
         return true;
     }

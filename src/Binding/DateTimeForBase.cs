@@ -63,8 +63,9 @@ namespace velmeTia.Binding
                     CurrentValue = (DateTime)value;
                 }
 
-                // OnChange fires on every set, clearing included, after CurrentValue is updated.
-                OnChange.InvokeAsync();
+                // OnChange fires on every set, clearing included, after CurrentValue is updated. A
+                // setter can't await it, so its failure goes to the renderer.
+                OnChange.InvokeAsync().ContinueWith(t => DispatchExceptionAsync(t.Exception!.InnerException!), TaskContinuationOptions.OnlyOnFaulted);
             }
         }
 

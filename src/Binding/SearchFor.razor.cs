@@ -38,7 +38,7 @@ namespace velmeTia.Binding
 
 			// The list is drawn only when it has items and is open, so an empty result hides it
 			// even while open.
-			if (List_Dropdown.Any() && Dropdown_Is_Open)
+			if (List_Dropdown?.Any() == true && Dropdown_Is_Open)
 			{
 				builder.OpenElement(16, "span");
 				builder.AddAttribute(17, "class", "dropdown-menu ");

@@ -18,7 +18,8 @@ public class FileUploadExtended : ComponentBase
 	
 	/// <summary>
 	/// The getter always returns false; passing true from the parent starts the upload. A repeated
-	/// true during an upload is ignored by the state check in BtnSubmit_Click.
+	/// true during an upload is ignored by the state check in BtnSubmit_Click. A failure of the
+	/// upload goes to the renderer, as it would from the send button.
 	/// </summary>
 	[Parameter] public bool UploadStart
 	{
@@ -26,7 +27,7 @@ public class FileUploadExtended : ComponentBase
 		set
 		{
 			if (value)
-				BtnSubmit_Click();
+				BtnSubmit_Click().ContinueWith(t => DispatchExceptionAsync(t.Exception!.InnerException!), TaskContinuationOptions.OnlyOnFaulted);
 		}
 	}
 
@@ -84,7 +85,8 @@ public class FileUploadExtended : ComponentBase
 		builder.OpenElement(2, "div");
 		builder.AddAttribute(3, "class", "me-3 mb-3 flex-fill");
 		builder.OpenComponent<FileUploadDragDrop>(4);
-		builder.AddAttribute(5, "Disabled", Disabled);
+		// No pick while an upload runs, nor until a cancel is seen, since a pick clears the list.
+		builder.AddAttribute(5, "Disabled", Disabled || state == UploadingState.Uploading || state == UploadingState.Cancel);
 		// The list is cleared before each new pick, so the next FileListChange starts from a new
 		// list.
 		builder.AddAttribute(6, "OnBeforeChange", EventCallback.Factory.Create(this, Clear));
@@ -200,11 +202,11 @@ public class FileUploadExtended : ComponentBase
 
 	/// <summary>
 	/// Files before the current index show 100, files after it show 0, and the current file shows
-	/// the share read, e.g. 262144 of 1048576 bytes gives 25.
+	/// the share read, e.g. 262144 of 1048576 bytes gives 25; before its first byte it shows 0.
 	/// </summary>
 	double GetProgress(int index)
 	{
-		if (currentProcessingIndex == index)
+		if (currentProcessingIndex == index && totalBytesRead > 0)
 			return 100d * totalBytesRead / SelectedFiles![index].Size();
 		if (currentProcessingIndex > index)
 			return 100d;
