@@ -1,5 +1,6 @@
 using static AmiLite.HtmlOptions;
 using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 namespace velmeTia.Radios;
 public class Radio : ComponentBase
@@ -64,17 +65,17 @@ public class Radio : ComponentBase
       await OnChange.InvokeAsync(SelectedId);
    }
    #endregion
-   protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder) {
-      __builder.OpenElement(0, "div");
-      __builder.AddAttribute(1, "class", "d-flex m-auto " + GetCssClass() + " " + (Vertical_Align ? "flex-column" : ""));
-      __builder.AddAttribute(2, "style", GetStyle());
-      __builder.OpenComponent<CascadingValue<Radio>>(3);
-      __builder.AddAttribute(4, "Value", this);
-      __builder.AddAttribute(5, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) => {
-      __builder2.AddContent(6, ChildContent);
+   protected override void BuildRenderTree(RenderTreeBuilder builder) {
+      builder.OpenElement(0, "div");
+      builder.AddAttribute(1, "class", "d-flex m-auto " + GetCssClass() + " " + (Vertical_Align ? "flex-column" : ""));
+      builder.AddAttribute(2, "style", GetStyle());
+      builder.OpenComponent<CascadingValue<Radio>>(3);
+      builder.AddAttribute(4, "Value", this);
+      builder.AddAttribute(5, "ChildContent", (RenderFragment)(content => {
+      content.AddContent(6, ChildContent);
       }
       ));
-      __builder.CloseComponent();
-      __builder.CloseElement();
+      builder.CloseComponent();
+      builder.CloseElement();
    }
 }

@@ -2,6 +2,7 @@ using AmiCommun;
 using AmiLite;
 using static AmiLite.HtmlOptions;
 using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 namespace velmeTia.Radios;
 public class RadioEnum<TValue> : ComponentBase
@@ -49,34 +50,34 @@ public class RadioEnum<TValue> : ComponentBase
       await OnChange.InvokeAsync(Value);
    }
    #endregion
-   protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder) {
-      __builder.OpenComponent<Radio>(0);
-      __builder.AddAttribute(1, "Vertical_Align", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>(Vertical_Align));
-      __builder.AddAttribute(2, "Attributes", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Collections.Generic.Dictionary<string, object>>(Attributes));
-      __builder.AddAttribute(3, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) => {
+   protected override void BuildRenderTree(RenderTreeBuilder builder) {
+      builder.OpenComponent<Radio>(0);
+      builder.AddAttribute(1, "Vertical_Align", Vertical_Align);
+      builder.AddAttribute(2, "Attributes", Attributes);
+      builder.AddAttribute(3, "ChildContent", (RenderFragment)(content => {
 
          foreach (Enum@enum in Enum.GetValues(typeof(TValue)).Cast<Enum>().Distinct())
          {
             int e = Convert.ToInt32(@enum);
             if (HideValue0 && e <= 0) continue;
             if (Filters.Contains(e)) continue;
-            TValue temp =  @enum.Cast<TValue>();
-            __builder2.OpenElement(4, "div");
-            __builder2.AddAttribute(5, "class", "mx-2 cursor-pointer");            
-            __builder2.AddAttribute(6, "style", Disabled ? "opacity:0.6" : "");
-            __builder2.AddAttribute(7, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, (__e) => OnClick(temp)));
-            __builder2.OpenElement(8, "i");
-            __builder2.AddAttribute(9, "class", (Value.Equals(@enum) ? "fas fa-circle" : "far fa-circle") + " " + HtmlOptions.BootstrapColor("text",RadioColor_()));
-            __builder2.CloseElement();
-            __builder2.AddMarkupContent(10, "\r\n               ");
-            __builder2.OpenElement(11, "label");
-            __builder2.AddAttribute(12, "class", AmiLite.HtmlOptions.BootstrapColor("text", Color) + " cursor-pointer");
-            __builder2.AddContent(13, @enum.GetDescription());
-            __builder2.CloseElement();
-            __builder2.CloseElement();
+            TValue member =  @enum.Cast<TValue>();
+            content.OpenElement(4, "div");
+            content.AddAttribute(5, "class", "mx-2 cursor-pointer");            
+            content.AddAttribute(6, "style", Disabled ? "opacity:0.6" : "");
+            content.AddAttribute(7, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => OnClick(member)));
+            content.OpenElement(8, "i");
+            content.AddAttribute(9, "class", (Value.Equals(@enum) ? "fas fa-circle" : "far fa-circle") + " " + HtmlOptions.BootstrapColor("text",RadioColor_()));
+            content.CloseElement();
+            content.AddMarkupContent(10, "\r\n               ");
+            content.OpenElement(11, "label");
+            content.AddAttribute(12, "class", AmiLite.HtmlOptions.BootstrapColor("text", Color) + " cursor-pointer");
+            content.AddContent(13, @enum.GetDescription());
+            content.CloseElement();
+            content.CloseElement();
          }
       }
       ));
-      __builder.CloseComponent();
+      builder.CloseComponent();
    }
 }

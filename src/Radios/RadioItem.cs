@@ -1,6 +1,7 @@
 using AmiLite;
 using static AmiLite.HtmlOptions;
 using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 namespace velmeTia.Radios;
 public class RadioItem : ComponentBase
@@ -48,21 +49,21 @@ public class RadioItem : ComponentBase
       return "";
    }
    #endregion
-   protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder) {
-      __builder.OpenElement(0, "div");
-      __builder.AddAttribute(1, "class", "mx-2");
-      __builder.OpenElement(2, "i");
-      __builder.AddAttribute(3, "class", (Parent.SelectedId == Id ? "fas fa-circle" : "far fa-circle") + " " + HtmlOptions.BootstrapColor("text", Parent.RadioColor_()));
-      __builder.AddAttribute(4, "style", Disabled || Parent.Disabled ? "opacity:0.6" : "cursor:pointer");
-      __builder.AddAttribute(5, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, OnClick));
-      __builder.CloseElement();
-      __builder.AddMarkupContent(6, "\r\n   ");
-      __builder.OpenElement(7, "span");
-      __builder.AddAttribute(8, "class", AmiLite.HtmlOptions.BootstrapColor("text", Parent.Color) + " " + (Parent.SelectedId == Id ? "fw-bold" : ""));
-      __builder.AddAttribute(9, "style", Disabled || Parent.Disabled ? "opacity:0.6;cursor:default" : "cursor:pointer");
-      __builder.AddAttribute(10, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, OnClick));
-      __builder.AddContent(11, ChildContent);
-      __builder.CloseElement();
-      __builder.CloseElement();
+   protected override void BuildRenderTree(RenderTreeBuilder builder) {
+      builder.OpenElement(0, "div");
+      builder.AddAttribute(1, "class", "mx-2");
+      builder.OpenElement(2, "i");
+      builder.AddAttribute(3, "class", (Parent.SelectedId == Id ? "fas fa-circle" : "far fa-circle") + " " + HtmlOptions.BootstrapColor("text", Parent.RadioColor_()));
+      builder.AddAttribute(4, "style", Disabled || Parent.Disabled ? "opacity:0.6" : "cursor:pointer");
+      builder.AddAttribute(5, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, OnClick));
+      builder.CloseElement();
+      builder.AddMarkupContent(6, "\r\n   ");
+      builder.OpenElement(7, "span");
+      builder.AddAttribute(8, "class", AmiLite.HtmlOptions.BootstrapColor("text", Parent.Color) + " " + (Parent.SelectedId == Id ? "fw-bold" : ""));
+      builder.AddAttribute(9, "style", Disabled || Parent.Disabled ? "opacity:0.6;cursor:default" : "cursor:pointer");
+      builder.AddAttribute(10, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, OnClick));
+      builder.AddContent(11, ChildContent);
+      builder.CloseElement();
+      builder.CloseElement();
    }
 }

@@ -1,6 +1,7 @@
 using AmiCommun;
 using static AmiLite.HtmlOptions;
 using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using System.Data;
 namespace velmeTia.Selects;
@@ -35,37 +36,37 @@ public class Select_Enum<TValue> : ComponentBase
    public EventCallback<TValue> OnChange { get; set; }
    #endregion
    #region Protected
-   protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder) {
-      __builder.OpenComponent<Select>(0);
-      __builder.AddAttribute(1, "Label", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(Label));
-      __builder.AddAttribute(2, "TextColor", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<AmiLite.HtmlOptions.WebColor>(TextColor));
-      __builder.AddAttribute(3, "Value", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(ValueStr()));
-      __builder.AddAttribute(4, "Color", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<AmiLite.HtmlOptions.WebColor>(Color));
-      __builder.AddAttribute(5, "Attributes", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Collections.Generic.Dictionary<string, object>>(Attributes));
-      __builder.AddAttribute(6, "Disabled", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>(Disabled));
-      __builder.AddAttribute(7, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) => {
-      __builder2.OpenElement(8, "div");
-      __builder2.AddAttribute(9, "class", "list-group dropdown_menu");
+   protected override void BuildRenderTree(RenderTreeBuilder builder) {
+      builder.OpenComponent<Select>(0);
+      builder.AddAttribute(1, "Label", Label);
+      builder.AddAttribute(2, "TextColor", TextColor);
+      builder.AddAttribute(3, "Value", ValueStr());
+      builder.AddAttribute(4, "Color", Color);
+      builder.AddAttribute(5, "Attributes", Attributes);
+      builder.AddAttribute(6, "Disabled", Disabled);
+      builder.AddAttribute(7, "ChildContent", (RenderFragment)(content => {
+      content.OpenElement(8, "div");
+      content.AddAttribute(9, "class", "list-group dropdown_menu");
 
 
       if (!selectedDone && !string.IsNullOrEmpty(EmptyValue)) {
-      __builder2.AddMarkupContent(10, "<button type=\"button\" class=\"list-group-item list-group-item-action\">...</button>");
+      content.AddMarkupContent(10, "<button type=\"button\" class=\"list-group-item list-group-item-action\">...</button>");
       }
         foreach (Enum item in Enum.GetValues(typeof(TValue)).Cast<Enum>().Distinct())
         {
             if (Exclude.Contains(Convert.ToInt32(item))) continue;
-            var temp = item.Cast<TValue>();
-        __builder2.OpenElement(11, "button");
-        __builder2.AddAttribute(12, "type", "button");
-        __builder2.AddAttribute(13, "class", "list-group-item list-group-item-action");
-        __builder2.AddAttribute(14, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, (__e) => Select_Onclick(temp)));
-        __builder2.AddContent(15, item.GetDescription());
-        __builder2.CloseElement();
+            var member = item.Cast<TValue>();
+        content.OpenElement(11, "button");
+        content.AddAttribute(12, "type", "button");
+        content.AddAttribute(13, "class", "list-group-item list-group-item-action");
+        content.AddAttribute(14, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => Select_Onclick(member)));
+        content.AddContent(15, item.GetDescription());
+        content.CloseElement();
         }
-      __builder2.CloseElement();
+      content.CloseElement();
       }
       ));
-      __builder.CloseComponent();
+      builder.CloseComponent();
    }
    private string ValueStr()
    {

@@ -1,6 +1,7 @@
 using AmiLite;
 using static AmiLite.HtmlOptions;
 using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 
 namespace velmeTia.Selects;
@@ -60,31 +61,31 @@ public class Select_ObjetId : ComponentBase
    #endregion
    #endregion
 
-   protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder) {
-      __builder.OpenComponent<Select>(0);
-      __builder.AddAttribute(1, "Label", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(Label));
-      __builder.AddAttribute(2, "Value", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(Value.Objet));
-      __builder.AddAttribute(3, "Color", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<AmiLite.HtmlOptions.WebColor>(Color));
-      __builder.AddAttribute(4, "TextColor", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<AmiLite.HtmlOptions.WebColor>(TextColor));
-      __builder.AddAttribute(5, "Disabled", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>(Disabled));
-      __builder.AddAttribute(6, "Attributes", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Collections.Generic.Dictionary<string, object>>(Attributes));
-      __builder.AddAttribute(7, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) => {
-      __builder2.OpenElement(8, "div");
-      __builder2.AddAttribute(9, "class", "list-group dropdown_menu");
+   protected override void BuildRenderTree(RenderTreeBuilder builder) {
+      builder.OpenComponent<Select>(0);
+      builder.AddAttribute(1, "Label", Label);
+      builder.AddAttribute(2, "Value", Value.Objet);
+      builder.AddAttribute(3, "Color", Color);
+      builder.AddAttribute(4, "TextColor", TextColor);
+      builder.AddAttribute(5, "Disabled", Disabled);
+      builder.AddAttribute(6, "Attributes", Attributes);
+      builder.AddAttribute(7, "ChildContent", (RenderFragment)(content => {
+      content.OpenElement(8, "div");
+      content.AddAttribute(9, "class", "list-group dropdown_menu");
 
         if (Items != null) {
             foreach (var item in Items) {
-        __builder2.OpenElement(10, "button");
-        __builder2.AddAttribute(11, "type", "button");
-        __builder2.AddAttribute(12, "class", "list-group-item list-group-item-action");
-        __builder2.AddAttribute(13, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, (__e) => Select_Onclick(item)));
-        __builder2.AddContent(14, item.Objet);
-        __builder2.CloseElement();
+        content.OpenElement(10, "button");
+        content.AddAttribute(11, "type", "button");
+        content.AddAttribute(12, "class", "list-group-item list-group-item-action");
+        content.AddAttribute(13, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => Select_Onclick(item)));
+        content.AddContent(14, item.Objet);
+        content.CloseElement();
             }
         }
-      __builder2.CloseElement();
+      content.CloseElement();
       }
       ));
-      __builder.CloseComponent();
+      builder.CloseComponent();
    }
 }
