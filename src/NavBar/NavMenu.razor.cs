@@ -76,7 +76,7 @@ namespace velmeTia.NavBar
             return "";
         }
 
-        protected override void BuildRenderTree(RenderTreeBuilder __builder)
+        protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
             // Dropdown entries get no click handler and ignore Href. Bootstrap's data-bs-toggle
             // opens the menu instead.
@@ -84,54 +84,54 @@ namespace velmeTia.NavBar
             {
                 // Sequence numbers must stay fixed per source position for render diffing. The two
                 // branches use the disjoint ranges 0–20 and 21–33.
-                __builder.OpenElement(0, "li");
-                __builder.AddAttribute(1, "class", "nav-item dropdown " + GetCssClass());
-                __builder.AddAttribute(2, "style", GetStyle());
-                __builder.OpenElement(3, "a");
-                __builder.AddAttribute(4, "class", "nav-link mx-1");
-                __builder.AddAttribute(5, "id", "navbarDropdown");
-                __builder.AddAttribute(6, "role", "button");
-                __builder.AddAttribute(7, "data-bs-toggle", "dropdown");
-                __builder.AddAttribute(8, "aria-expanded", "false");
-                __builder.OpenElement(9, "span");
+                builder.OpenElement(0, "li");
+                builder.AddAttribute(1, "class", "nav-item dropdown " + GetCssClass());
+                builder.AddAttribute(2, "style", GetStyle());
+                builder.OpenElement(3, "a");
+                builder.AddAttribute(4, "class", "nav-link mx-1");
+                builder.AddAttribute(5, "id", "navbarDropdown");
+                builder.AddAttribute(6, "role", "button");
+                builder.AddAttribute(7, "data-bs-toggle", "dropdown");
+                builder.AddAttribute(8, "aria-expanded", "false");
+                builder.OpenElement(9, "span");
                 // The dropdown switches between long and short label at the xl breakpoint, while
                 // the plain link switches at lg.
-                __builder.AddAttribute(10, "class", "d-none d-xl-block " + (Showdropdown ? "dropdown-toggle" : "") + "");
-                __builder.AddContent(11, Label);
-                __builder.CloseElement();
-                __builder.AddMarkupContent(12, "\r\n         ");
-                __builder.OpenElement(13, "span");
-                __builder.AddAttribute(14, "class", "d-xl-none " + (Showdropdown ? "dropdown-toggle" : "") + "");
-                __builder.AddContent(15, _ShortLabel);
-                __builder.CloseElement();
-                __builder.CloseElement();
-                __builder.AddMarkupContent(16, "\r\n      ");
-                __builder.OpenElement(17, "ul");
-                __builder.AddAttribute(18, "class", "dropdown-menu");
-                __builder.AddAttribute(19, "aria-labelledby", "navbarDropdown");
-                __builder.AddContent(20, ChildContent);
-                __builder.CloseElement();
-                __builder.CloseElement();
+                builder.AddAttribute(10, "class", "d-none d-xl-block " + (Showdropdown ? "dropdown-toggle" : "") + "");
+                builder.AddContent(11, Label);
+                builder.CloseElement();
+                builder.AddMarkupContent(12, "\r\n         ");
+                builder.OpenElement(13, "span");
+                builder.AddAttribute(14, "class", "d-xl-none " + (Showdropdown ? "dropdown-toggle" : "") + "");
+                builder.AddContent(15, _ShortLabel);
+                builder.CloseElement();
+                builder.CloseElement();
+                builder.AddMarkupContent(16, "\r\n      ");
+                builder.OpenElement(17, "ul");
+                builder.AddAttribute(18, "class", "dropdown-menu");
+                builder.AddAttribute(19, "aria-labelledby", "navbarDropdown");
+                builder.AddContent(20, ChildContent);
+                builder.CloseElement();
+                builder.CloseElement();
             }
             else
             {
-                __builder.OpenElement(21, "li");
-                __builder.AddAttribute(22, "class", "nav-item mx-1 " + GetCssClass());
-                __builder.AddAttribute(23, "style", GetStyle());
-                __builder.OpenElement(24, "a");
-                __builder.AddAttribute(25, "class", "nav-link cursor-pointer");
-                __builder.AddAttribute(26, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, NavMenu_Clicked));
-                __builder.OpenElement(27, "span");
-                __builder.AddAttribute(28, "class", "d-none d-lg-block");
-                __builder.AddContent(29, Label);
-                __builder.CloseElement();
-                __builder.AddMarkupContent(30, "\r\n         ");
-                __builder.OpenElement(31, "span");
-                __builder.AddAttribute(32, "class", "d-lg-none");
-                __builder.AddContent(33, _ShortLabel);
-                __builder.CloseElement();
-                __builder.CloseElement();
-                __builder.CloseElement();
+                builder.OpenElement(21, "li");
+                builder.AddAttribute(22, "class", "nav-item mx-1 " + GetCssClass());
+                builder.AddAttribute(23, "style", GetStyle());
+                builder.OpenElement(24, "a");
+                builder.AddAttribute(25, "class", "nav-link cursor-pointer");
+                builder.AddAttribute(26, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, NavMenu_Clicked));
+                builder.OpenElement(27, "span");
+                builder.AddAttribute(28, "class", "d-none d-lg-block");
+                builder.AddContent(29, Label);
+                builder.CloseElement();
+                builder.AddMarkupContent(30, "\r\n         ");
+                builder.OpenElement(31, "span");
+                builder.AddAttribute(32, "class", "d-lg-none");
+                builder.AddContent(33, _ShortLabel);
+                builder.CloseElement();
+                builder.CloseElement();
+                builder.CloseElement();
             }
         }
     }

@@ -49,30 +49,30 @@ namespace velmeTia.NavBar
                 await OnClick.InvokeAsync();
             }
         }
-        protected override void BuildRenderTree(RenderTreeBuilder __builder)
+        protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
             if(IsLine)
             {
                 // The divider is a div, not an li, and ignores Label, Icon and Href.
-                __builder.AddMarkupContent(0, "<div class=\"dropdown-divider\"></div>");
+                builder.AddMarkupContent(0, "<div class=\"dropdown-divider\"></div>");
             }
             else
             {
-                __builder.OpenElement(1, "li");
-                __builder.OpenElement(2, "a");
-                __builder.AddAttribute(3, "class", "dropdown-item nav-link cursor-pointer");
-                __builder.AddAttribute(4, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, NavMenu_Clicked));
+                builder.OpenElement(1, "li");
+                builder.OpenElement(2, "a");
+                builder.AddAttribute(3, "class", "dropdown-item nav-link cursor-pointer");
+                builder.AddAttribute(4, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, NavMenu_Clicked));
                 if (!string.IsNullOrWhiteSpace(Icon))
                 {
-                    __builder.OpenElement(5, "i");
+                    builder.OpenElement(5, "i");
                     // Icon holds CSS class names, e.g. "bi bi-gear" becomes "bi bi-gear me-2" to
                     // space it from the label.
-                    __builder.AddAttribute(6, "class", Icon + " me-2");
-                    __builder.CloseElement();
+                    builder.AddAttribute(6, "class", Icon + " me-2");
+                    builder.CloseElement();
                 }
-                __builder.AddContent(7, Label);
-                __builder.CloseElement();
-                __builder.CloseElement();
+                builder.AddContent(7, Label);
+                builder.CloseElement();
+                builder.CloseElement();
             }
         }
     }
