@@ -37,7 +37,7 @@ namespace velmeTia.Binding
             // context.
             CurrentValue = value ? NonOui.Oui : NonOui.Non;
             // The value is inverted before the callback is invoked; see CheckboxSigne.
-            await CheckboxSigne.InvokeAsync(!value ? true : false);
+            await CheckboxSigne.InvokeAsync(!value);
             await Onchange.InvokeAsync();
         }
         

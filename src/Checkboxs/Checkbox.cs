@@ -91,7 +91,7 @@ namespace velmeTia.Checkboxs
                 // Callbacks run in this order: the state, then the bool, then the plain callback.
                 // Each one is awaited before the next starts.
                 await EventCallback_CheckChange.InvokeAsync(StateTemp);
-                await EventCallback_Bool.InvokeAsync((StateTemp == CheckState.Check) ? true : false);
+                await EventCallback_Bool.InvokeAsync(StateTemp == CheckState.Check);
                 await EventCallback.InvokeAsync();
             }
         }

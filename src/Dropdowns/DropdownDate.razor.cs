@@ -461,7 +461,7 @@ public class DropdownDate : ComponentBase
         builder.OpenElement(5, "a");
         builder.AddAttribute(6, "class", "page-link");
         builder.AddAttribute(7, "style", "height: 100%;");
-        builder.AddAttribute(8, "onclick", global::Microsoft.AspNetCore.Components.EventCallback.Factory.Create<MouseEventArgs>(this, ButtonDateRecule_Click));
+        builder.AddAttribute(8, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<MouseEventArgs>(this, ButtonDateRecule_Click));
         builder.AddMarkupContent(9, "<i class=\"fas fa-arrow-circle-left\"></i>");
         builder.CloseElement();
         builder.CloseElement();
@@ -474,7 +474,7 @@ public class DropdownDate : ComponentBase
         builder.OpenElement(13, "select");
         builder.AddAttribute(14, "value", ValueDate());
         builder.AddAttribute(15, "class", "page-link " + (dates.Count == 0 ? "disabled" : "cursor-pointer") + " py-2");
-        builder.AddAttribute(16, "onchange", global::Microsoft.AspNetCore.Components.EventCallback.Factory.Create<ChangeEventArgs>(this, args => ValueDateChanged(args.Value.ToString())));
+        builder.AddAttribute(16, "onchange", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<ChangeEventArgs>(this, args => ValueDateChanged(args.Value.ToString())));
         builder.AddAttribute(17, "style", "max-width:70vw;");
         foreach (string date in dates)
         {
@@ -498,7 +498,7 @@ public class DropdownDate : ComponentBase
         builder.OpenElement(26, "a");
         builder.AddAttribute(27, "class", "page-link");
         builder.AddAttribute(28, "style", "height: 100%;");
-        builder.AddAttribute(29, "onclick", global::Microsoft.AspNetCore.Components.EventCallback.Factory.Create<MouseEventArgs>(this, ButtonDateAvance_Click));
+        builder.AddAttribute(29, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<MouseEventArgs>(this, ButtonDateAvance_Click));
         builder.AddMarkupContent(30, "<i class=\"fas fa-arrow-circle-right\"></i>");
         builder.CloseElement();
         builder.CloseElement();

@@ -38,7 +38,7 @@ public class DropdownFull_Item : ComponentBase
         builder.AddAttribute(1, "value", Value);
         builder.AddAttribute(2, "selected", isSelected);
         // Reports Value when the option is clicked; the parent select's change event is separate.
-        builder.AddAttribute(3, "onclick", global::Microsoft.AspNetCore.Components.EventCallback.Factory.Create<MouseEventArgs>(this, () => EventCallback.InvokeAsync(Value)));
+        builder.AddAttribute(3, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<MouseEventArgs>(this, () => EventCallback.InvokeAsync(Value)));
         builder.AddAttribute(4, "class", GetCssClass());
         builder.AddAttribute(5, "style", GetStyle());
         builder.AddContent(6, ChildContent);

@@ -54,7 +54,7 @@ namespace velmeTia.FileUploads
         /// </summary>
         private bool multiple()
         {
-            return (MaxFileCount == 1) ? false : true;
+            return MaxFileCount != 1;
         }
 
         #endregion
@@ -198,8 +198,8 @@ namespace velmeTia.FileUploads
             else
             {
                 builder.OpenComponent<Button>(2);
-                builder.AddAttribute(3, "Type", (object)Button.Button_Type.Button);
-                builder.AddAttribute(4, "BGColor", (object)Color);
+                builder.AddAttribute(3, "Type", Button.Button_Type.Button);
+                builder.AddAttribute(4, "BGColor", Color);
                 builder.AddAttribute(5, "Id", "btnfile");
                 builder.AddAttribute(6, "ChildContent", (RenderFragment)(content =>
                 {
@@ -219,8 +219,8 @@ namespace velmeTia.FileUploads
             builder.AddAttribute(13, "accept", (FileTypesAccepted != null && FileTypesAccepted.Count > 0) ? string.Join(',', FileTypesAccepted) : "");
             builder.AddAttribute(14, "class", "d-none");
             builder.AddAttribute(15, "id", "fileInput");
-            builder.AddAttribute(16, "multiple", (object)multiple());
-            builder.AddAttribute(17, "disabled", (object)Disabled);
+            builder.AddAttribute(16, "multiple", multiple());
+            builder.AddAttribute(17, "disabled", Disabled);
             // Caller attributes come last, so a caller's "class", "id" or "accept" replaces the
             // values set above.
             builder.AddMultipleAttributes(18, Attributes);

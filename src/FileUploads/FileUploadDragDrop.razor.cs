@@ -119,16 +119,16 @@ namespace velmeTia.FileUploads
             builder.OpenElement(10, "div");
             builder.AddAttribute(11, "class", "d-flex flex-column mb-2");
             builder.OpenComponent<FileUpload>(12);
-            builder.AddAttribute(13, "Disabled", (object)Disabled);
-            builder.AddAttribute(14, "DragDrop", (object)true);
+            builder.AddAttribute(13, "Disabled", Disabled);
+            builder.AddAttribute(14, "DragDrop", true);
             builder.AddAttribute(15, "OnBeforeChange", EventCallback.Factory.Create(this, FileUploadDragDrop_OnBeforeChange));
             builder.AddAttribute(16, "OnFileListChange", EventCallback.Factory.Create<List<FileDataJson>>(this, FileUploadDragDrop_FileListChange));
             // Color, MaxImgWidth and MaxImgHeight are not passed, so the inner defaults apply,
             // including 1000 × 1000 px for resized images.
-            builder.AddAttribute(17, "FileTypesAccepted", (object)FileTypesAccepted);
-            builder.AddAttribute(18, "MaxFileCount", (object)MaxFileCount);
-            builder.AddAttribute(19, "MaxFileSize", (object)MaxFileSize);
-            builder.AddAttribute(20, "MaxTotalSize", (object)MaxTotalSize);
+            builder.AddAttribute(17, "FileTypesAccepted", FileTypesAccepted);
+            builder.AddAttribute(18, "MaxFileCount", MaxFileCount);
+            builder.AddAttribute(19, "MaxFileSize", MaxFileSize);
+            builder.AddAttribute(20, "MaxTotalSize", MaxTotalSize);
             builder.CloseComponent();
             builder.CloseElement();
 

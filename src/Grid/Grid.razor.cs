@@ -349,7 +349,7 @@ namespace velmeTia.Grid
                 }
                 else
                 {
-                    Up1down2 = up1down2 += 1;
+                    Up1down2 = up1down2 + 1;
                 }
 
             }

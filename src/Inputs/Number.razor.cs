@@ -69,7 +69,7 @@ public partial class Number : ComponentBase
     private async Task OnFocusOut()
     {
         // A minus sign counts toward the length, so -1234567 has eight characters and becomes 0.
-        ValueTemp = ValueTemp.ToString().Length > 7 ? 0 : Convert.ToInt32(ValueTemp);
+        ValueTemp = ValueTemp.ToString().Length > 7 ? 0 : ValueTemp;
 
         await EventCallback_OnFocusOut.InvokeAsync(ValueTemp);
     }

@@ -198,7 +198,7 @@ namespace velmeTia.TreeView
                             {
                                 x.CheckState = CheckingState.unchecked1;
                             });
-                            var controllerIds = nodes.Select(x => (string)$"{x.Id}_{control.ColAndIndex}").ToArray();
+                            var controllerIds = nodes.Select(x => $"{x.Id}_{control.ColAndIndex}").ToArray();
                             await JSRuntime.InvokeVoidAsync("changeInnerHTML", controllerIds, CheckBoxControl<T>._uncheck);
                         }
                     }
