@@ -55,30 +55,30 @@ namespace velmeTia
         {
             // An "id" passed as a plain attribute takes precedence over the Id parameter, as long
             // as it converts to a non-empty string.
-            if (Attributes != null && Attributes.TryGetValue("id", out object get)
-                && !string.IsNullOrEmpty(Convert.ToString(get)))
+            if (Attributes != null && Attributes.TryGetValue("id", out object value)
+                && !string.IsNullOrEmpty(Convert.ToString(value)))
             {
-                return $"{get}";
+                return $"{value}";
             }
             return Id;
         }
 
         protected string GetCssClass()
         {
-            if (Attributes != null && Attributes.TryGetValue("class", out object get)
-                && !string.IsNullOrEmpty(Convert.ToString(get)))
+            if (Attributes != null && Attributes.TryGetValue("class", out object value)
+                && !string.IsNullOrEmpty(Convert.ToString(value)))
             {
-                return $"{get}";
+                return $"{value}";
             }
             return "";
         }
 
         protected string GetStyle()
         {
-            if (Attributes != null && Attributes.TryGetValue("style", out object get)
-                && !string.IsNullOrEmpty(Convert.ToString(get)))
+            if (Attributes != null && Attributes.TryGetValue("style", out object value)
+                && !string.IsNullOrEmpty(Convert.ToString(value)))
             {
-                return $"{get}";
+                return $"{value}";
             }
             return "";
         }

@@ -23,12 +23,12 @@ namespace velmeTia.Binding
         
         [Parameter] public RenderFragment? ChildContent { get; set; }
         
-        protected bool Checked_OnInitialized;
+        protected bool IsChecked;
         
         protected override void OnParametersSet()
         {
             // Resynchronizes the box from CheckState and the bound value on every parameter update.
-            Checked_OnInitialized = CheckState || CurrentValue == NonOui.Oui;
+            IsChecked = CheckState || CurrentValue == NonOui.Oui;
         }
         
         protected async Task Checkbox_Onchange(bool value)
@@ -56,7 +56,7 @@ namespace velmeTia.Binding
             builder.AddAttribute(5, "id", Id);
             builder.AddAttribute(6, "onchange",
                 EventCallback.Factory.Create<ChangeEventArgs>(this, (ChangeEventArgs e) => Checkbox_Onchange((bool)e.Value!)));
-            builder.AddAttribute(7, "checked", Checked_OnInitialized);
+            builder.AddAttribute(7, "checked", IsChecked);
             builder.AddAttribute(8, "disabled", Disabled);
             builder.CloseElement();
             builder.AddMarkupContent(9, "\r\n   ");

@@ -70,9 +70,9 @@ public class HourForBase : InputBase<DateTime>
     /// Convert.ToDateTime throws on text it cannot parse instead of returning false, and it yields
     /// DateTime.MinValue for null input, which the getter above shows as empty.
     /// </summary>
-    protected override bool TryParseValueFromString(string nullablevalue, out DateTime result, out string validationErrorMessage)
+    protected override bool TryParseValueFromString(string value, out DateTime result, out string validationErrorMessage)
     {
-        result = Convert.ToDateTime(nullablevalue);
+        result = Convert.ToDateTime(value);
         validationErrorMessage = null;
         return true;
     }

@@ -69,9 +69,9 @@ namespace velmeTia.Binding
             }
         }
 
-        protected override bool TryParseValueFromString(string nullablevalue, out DateTime result, out string validationErrorMessage)
+        protected override bool TryParseValueFromString(string value, out DateTime result, out string validationErrorMessage)
         {
-            result = Convert.ToDateTime(nullablevalue);
+            result = Convert.ToDateTime(value);
             validationErrorMessage = null;
             return true;
         }

@@ -33,12 +33,12 @@ namespace velmeTia.Breadcrumbs
 
         protected string GetCssClass()
         {
-            if (Attributes != null && Attributes.TryGetValue("class", out var obj))
+            if (Attributes != null && Attributes.TryGetValue("class", out var value))
             {
-                string t = Convert.ToString(obj) ?? string.Empty;
-                if (!string.IsNullOrEmpty(t))
+                string attributeValue = Convert.ToString(value) ?? string.Empty;
+                if (!string.IsNullOrEmpty(attributeValue))
                 {
-                    return $"{obj}";
+                    return $"{value}";
                 }
             }
 

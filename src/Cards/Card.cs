@@ -23,15 +23,15 @@ namespace velmeTia.Cards
 
         protected string GetCssClass()
         {
-            if (Attributes != null && Attributes.TryGetValue("class", out var obj) && !string.IsNullOrEmpty(Convert.ToString(obj)))
-                return $"{obj}";
+            if (Attributes != null && Attributes.TryGetValue("class", out var value) && !string.IsNullOrEmpty(Convert.ToString(value)))
+                return $"{value}";
             return "";
         }
 
         protected string GetStyle()
         {
-            if (Attributes != null && Attributes.TryGetValue("style", out var obj) && !string.IsNullOrEmpty(Convert.ToString(obj)))
-                return $"{obj}";
+            if (Attributes != null && Attributes.TryGetValue("style", out var value) && !string.IsNullOrEmpty(Convert.ToString(value)))
+                return $"{value}";
             return "";
         }
 

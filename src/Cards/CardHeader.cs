@@ -29,12 +29,12 @@ namespace velmeTia.Cards
 
         protected string GetCssClass()
         {
-            if (Attributes != null && Attributes.TryGetValue("class", out var obj))
+            if (Attributes != null && Attributes.TryGetValue("class", out var value))
             {
-                string t = Convert.ToString(obj) ?? string.Empty;
-                if (!string.IsNullOrEmpty(t))
+                string attributeValue = Convert.ToString(value) ?? string.Empty;
+                if (!string.IsNullOrEmpty(attributeValue))
                 {
-                    return $"{obj}";
+                    return $"{value}";
                 }
             }
             return "";
@@ -42,12 +42,12 @@ namespace velmeTia.Cards
 
         protected string GetStyle()
         {
-            if (Attributes != null && Attributes.TryGetValue("style", out var obj))
+            if (Attributes != null && Attributes.TryGetValue("style", out var value))
             {
-                string t = Convert.ToString(obj) ?? string.Empty;
-                if (!string.IsNullOrEmpty(t))
+                string attributeValue = Convert.ToString(value) ?? string.Empty;
+                if (!string.IsNullOrEmpty(attributeValue))
                 {
-                    return $"{obj}";
+                    return $"{value}";
                 }
             }
             return "";

@@ -100,12 +100,12 @@ namespace velmeTia.Checkboxs
         {
             // A non-empty "id" among the unmatched attributes replaces the generated one. An empty
             // one falls back to it.
-            if (Attributes != null && Attributes.TryGetValue("id", out var obj))
+            if (Attributes != null && Attributes.TryGetValue("id", out var value))
             {
-                string t = Convert.ToString(obj) ?? string.Empty;
-                if (!string.IsNullOrEmpty(t))
+                string attributeValue = Convert.ToString(value) ?? string.Empty;
+                if (!string.IsNullOrEmpty(attributeValue))
                 {
-                    return $"{obj}";
+                    return $"{value}";
                 }
 
             }
@@ -114,12 +114,12 @@ namespace velmeTia.Checkboxs
 
         protected string GetCssClass()
         {
-            if (Attributes != null && Attributes.TryGetValue("class", out var obj))
+            if (Attributes != null && Attributes.TryGetValue("class", out var value))
             {
-                string t = Convert.ToString(obj) ?? string.Empty;
-                if (!string.IsNullOrEmpty(t))
+                string attributeValue = Convert.ToString(value) ?? string.Empty;
+                if (!string.IsNullOrEmpty(attributeValue))
                 {
-                    return $"{obj}";
+                    return $"{value}";
                 }
             }
 
@@ -128,12 +128,12 @@ namespace velmeTia.Checkboxs
 
         protected string GetStyle()
         {
-            if (Attributes != null && Attributes.TryGetValue("style", out var obj))
+            if (Attributes != null && Attributes.TryGetValue("style", out var value))
             {
-                string t = Convert.ToString(obj) ?? string.Empty;
-                if (!string.IsNullOrEmpty(t))
+                string attributeValue = Convert.ToString(value) ?? string.Empty;
+                if (!string.IsNullOrEmpty(attributeValue))
                 {
-                    return $"{obj}";
+                    return $"{value}";
                 }
             }
 

@@ -27,16 +27,16 @@ public class Select_ObjetId : ComponentBase
    #region Protected
    protected override void OnParametersSet()
    {
-      ObjetId ln;
+      ObjetId value;
       if (Value != null && !string.IsNullOrEmpty(Value.Objet))
-         ln = Value;
+         value = Value;
       else
       {
-         ln = new ObjetId();
-         ln.Id = -1;
-         ln.Objet = "Choix";
+         value = new ObjetId();
+         value.Id = -1;
+         value.Objet = "Choix";
       }
-      Value = ln;
+      Value = value;
    }
    private async Task Select_Onclick(ObjetId value)
    {
@@ -46,16 +46,16 @@ public class Select_ObjetId : ComponentBase
    #region Utils
    protected string GetCssClass()
    {
-      object k;
-      if (Attributes != null && Attributes.TryGetValue("class", out k) && !string.IsNullOrEmpty(Convert.ToString(k)))
-         return $"{k}";
+      object value;
+      if (Attributes != null && Attributes.TryGetValue("class", out value) && !string.IsNullOrEmpty(Convert.ToString(value)))
+         return $"{value}";
       return "";
    }
    protected string GetStyle()
    {
-      object k;
-      if (Attributes != null && Attributes.TryGetValue("style", out k) && !string.IsNullOrEmpty(Convert.ToString(k)))
-         return $"{k}";
+      object value;
+      if (Attributes != null && Attributes.TryGetValue("style", out value) && !string.IsNullOrEmpty(Convert.ToString(value)))
+         return $"{value}";
       return "";
    }
    #endregion

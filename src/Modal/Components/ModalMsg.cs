@@ -52,11 +52,11 @@ namespace velmeTia.Modal.Components
         /// Assigns the fields and renders the modal with them. The colour default here is primary,
         /// unlike the success default of the Color parameter.
         /// </summary>
-        public void Msg(string Header, string message02, WebColor color = WebColor.primary)
+        public void Msg(string Header, string message, WebColor color = WebColor.primary)
         {
             Show = true;
             HeaderText = Header;
-            ModalMessage = message02;
+            ModalMessage = message;
             Color = color;
             StateHasChanged();
         }

@@ -58,11 +58,11 @@ namespace velmeTia.Modal.Services
         /// <summary>
         /// Creates a modal result for when the user cancelled the modal
         /// </summary>
-        /// <param name="modelType">Type of the modal that created this result</param>
-        public static ModalResult Cancel(Type? modelType)
+        /// <param name="modalType">Type of the modal that created this result</param>
+        public static ModalResult Cancel(Type? modalType)
         {
             // A cancel result always has null Data and DataType typeof(object).
-            return new ModalResult(null, typeof(object), true, modelType);
+            return new ModalResult(null, typeof(object), true, modalType);
         }
 
     }
